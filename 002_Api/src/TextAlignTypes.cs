@@ -1,0 +1,12 @@
+namespace Api
+{
+    /// <summary>
+    /// Horizontal text alignment.
+    /// </summary>
+    public enum TextAlignTypes
+    {
+        Left,
+        Center,
+        Right
+    }
+}
