@@ -19,6 +19,7 @@ namespace Api
         Frame,
         Explosion,
         TextObjects,
-        MaterialGallery
+        MaterialGallery,
+        ApplyPack
     };
 }

@@ -32,7 +32,7 @@ namespace Timeline.ViewModel
         private int _titleSelectedIndex;
 
         /// <summary>
-        /// In ORIENTATION mode the XYZ getters divide by this rate and the setters multiply by it.
+        /// In Rotate mode the XYZ getters divide by this rate and the setters multiply by it.
         /// The stored _xValue/_yValue/_zValue therefore differ from the values shown: showing 1.0
         /// stores 1.7453292519943295.
         /// </summary>
@@ -93,7 +93,7 @@ namespace Timeline.ViewModel
             _position = 0.0;
             _isPlay = false;
             _isAutoState = true;
-            _selectedColorFaces = new List<ColorFaceType> { ColorFaceType.POSITIVE_Y_FRONT, ColorFaceType.NEGATIVE_Y_BACK, ColorFaceType.POSITIVE_X_LEFT, ColorFaceType.POSITIVE_Z_LEFT, ColorFaceType.POSITIVE_Z_RIGHT };
+            _selectedColorFaces = new List<ColorFaceType> { ColorFaceType.FrontFace, ColorFaceType.FrontBevelFace, ColorFaceType.SideFace, ColorFaceType.BackBevelFace, ColorFaceType.BackFace };
 
             _turnOnOffKeyframesCommand = new ModelCommand(ExecuteTurnOnOffKeyframesCommand, CanExecuteTurnOnOffKeyframesCommand);
             _jumpToPreviousKeyframesCommand = new ModelCommand(ExecuteJumpToPreviousKeyframesCommand, CanExecuteJumpToPreviousKeyframesCommand);
@@ -309,17 +309,17 @@ namespace Timeline.ViewModel
             set
             {
                 // Negative values and unchanged values are ignored. A new value must index into
-                // TitleList, because the SELECT event below reads TitleList[value].
+                // TitleList, because the Select event below reads TitleList[value].
                 if (value >= 0 && _titleSelectedIndex != value)
                 {
                     _titleSelectedIndex = value;
                     Notify("TitleSelectedIndex");
                     Notify("KeyFrameAttributes");
                     Notify("CurrentTitle3DTitleAttribute");
-                    // The workspace selection is updated before the SELECT event is raised, so
+                    // The workspace selection is updated before the Select event is raised, so
                     // listeners reading the workspace see the new title.
                     Document.WorkSpace.SetSelectIndex(_titleSelectedIndex);
-                    Title3DTitleChangedEvent?.Invoke(this, new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.SELECT, TitleList[_titleSelectedIndex]));
+                    Title3DTitleChangedEvent?.Invoke(this, new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.Select, TitleList[_titleSelectedIndex]));
 
                     LoadXYZValue();
                 }
@@ -331,9 +331,9 @@ namespace Timeline.ViewModel
             get { return _dragType; }
             set
             {
-                // Values outside the XYZ..SCALE range are ignored. This lets callers cast any
+                // Values outside the Move..Resize range are ignored. This lets callers cast any
                 // scene index here without leaving the transform modes.
-                if (_dragType != value && value >= DragType.XYZ && value <= DragType.SCALE)
+                if (_dragType != value && value >= DragType.Move && value <= DragType.Resize)
                 {
                     _dragType = value;
                     Notify("DragType");
@@ -378,7 +378,7 @@ namespace Timeline.ViewModel
                     _sceneListSelectIndex = value;
 
                     Notify("SceneListSelectIndex");
-                    // The scene index is cast to DragType. Non-transform indices like COLOR are
+                    // The scene index is cast to DragType. Non-transform indices like Color are
                     // dropped by the DragType setter, so the last transform mode stays active.
                     DragType = (DragType)value;
                     LoadXYZValue();
@@ -528,7 +528,7 @@ namespace Timeline.ViewModel
         {
             get
             {
-                if (DragType.ORIENTATION == DragType)
+                if (DragType.Rotate == DragType)
                 {
                     // This converts the stored orientation value back to its displayed form.
                     return _xValue / CRICLE_TO_LINE_RATE;
@@ -540,7 +540,7 @@ namespace Timeline.ViewModel
             {
                 if (_xValue != value)
                 {
-                    if (DragType.ORIENTATION == DragType)
+                    if (DragType.Rotate == DragType)
                     {
                         // The displayed orientation value is converted to its stored form.
                         // Example: 2 becomes 3.490658503988659.
@@ -578,7 +578,7 @@ namespace Timeline.ViewModel
         {
             get
             {
-                if (DragType.ORIENTATION == DragType)
+                if (DragType.Rotate == DragType)
                 {
                     return _yValue / CRICLE_TO_LINE_RATE;
                 }
@@ -589,7 +589,7 @@ namespace Timeline.ViewModel
             {
                 if (_yValue != value)
                 {
-                    if (DragType.ORIENTATION == DragType)
+                    if (DragType.Rotate == DragType)
                     {
                         _yValue = value * CRICLE_TO_LINE_RATE;
                     }
@@ -617,7 +617,7 @@ namespace Timeline.ViewModel
         {
             get
             {
-                if (DragType.ORIENTATION == DragType)
+                if (DragType.Rotate == DragType)
                 {
                     return _zValue / CRICLE_TO_LINE_RATE;
                 }
@@ -628,7 +628,7 @@ namespace Timeline.ViewModel
             {
                 if (_zValue != value)
                 {
-                    if (DragType.ORIENTATION == DragType)
+                    if (DragType.Rotate == DragType)
                     {
                         _zValue = value * CRICLE_TO_LINE_RATE;
                     }
@@ -691,7 +691,7 @@ namespace Timeline.ViewModel
             {
                 // For a new document, titles are appended without clearing first. Titles already
                 // listed are skipped by Contains, so repeated events do not duplicate entries.
-                case Title3DTitleChangedAction.NEWDOCTMUENT:
+                case Title3DTitleChangedAction.Open:
                     //set title list and textes
                     var document = (Document.Document)e.ChangedItem;
                     if (document != null)
@@ -732,7 +732,7 @@ namespace Timeline.ViewModel
                         Title3DTitleChangedEvent?.Invoke(sender, e);
                     }
                     break;
-                case Title3DTitleChangedAction.ADDTITLE:
+                case Title3DTitleChangedAction.Add:
                     //add title
                     var title3DTitle = (Title3DTitle)e.ChangedItem;
                     if (title3DTitle != null && !TitleList.Contains(title3DTitle))
@@ -755,7 +755,7 @@ namespace Timeline.ViewModel
 
                     Title3DTitleChangedEvent?.Invoke(sender, e);
                     break;
-                case Title3DTitleChangedAction.DELETE:
+                case Title3DTitleChangedAction.Remove:
                     // The removed index is captured before selection resets to 0, because it is
                     // sent in the event args below.
                     var titleId = TitleSelectedIndex;
@@ -782,12 +782,12 @@ namespace Timeline.ViewModel
                     CheckPositionOnKeyframe();
                     LoadXYZValue();
 
-                    // For DELETE the changed item is an object[] of { removed index, newly
+                    // For Remove the changed item is an object[] of { removed index, newly
                     // selected title or null when none remain }.
-                    Title3DTitleChangedEvent?.Invoke(this, new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.DELETE, new object[] { titleId, Document.WorkSpace.GetTitleCount() > 0 ? TitleList[_titleSelectedIndex] : null }));
+                    Title3DTitleChangedEvent?.Invoke(this, new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.Remove, new object[] { titleId, Document.WorkSpace.GetTitleCount() > 0 ? TitleList[_titleSelectedIndex] : null }));
                     break;
-                case Title3DTitleChangedAction.SELECT:
-                    // SELECT takes the index straight from the workspace, with no clamping.
+                case Title3DTitleChangedAction.Select:
+                    // Select takes the index straight from the workspace, with no clamping.
                     _titleSelectedIndex = Document.WorkSpace.GetSelectIndex();
                     Notify("TitleSelectedIndex");
                     Notify("KeyFrameAttributes");
@@ -810,37 +810,37 @@ namespace Timeline.ViewModel
             {
                 // Position, orientation and scale changes from others are ignored here. Those
                 // keyframes are written through the XYZ properties.
-                case TitleAttributeType.POSITION:
+                case TitleAttributeType.Position:
                     break;
-                case TitleAttributeType.ORIENTATION:
+                case TitleAttributeType.Orientation:
                     break;
-                case TitleAttributeType.SCALE:
+                case TitleAttributeType.Scale:
                     break;
-                case TitleAttributeType.COLOR:
+                case TitleAttributeType.Color:
                     SceneListSelectIndex = (int)e.TitleAttribute;
                     TitleColorAttributeChanged(sender, e);
                     break;
-                case TitleAttributeType.TEXTURE:
+                case TitleAttributeType.Texture:
                     SceneListSelectIndex = (int)e.TitleAttribute;
                     TitleTextureAttributeChanged(sender, e);
                     break;
-                case TitleAttributeType.BEVEL:
+                case TitleAttributeType.Bevel:
                     SceneListSelectIndex = (int)e.TitleAttribute;
-                    // BEVEL uses its TitleAttributeType value as the index into the title's
+                    // Bevel uses its TitleAttributeType value as the index into the title's
                     // attribute list, which relies on the add order in
                     // InitTitleAttributeProperties.
                     var keyframeAttribute = CurrentTitle3DTitleAttribute.KeyFrameAttributes[SceneListSelectIndex];
                     AddKeyframe(Position, keyframeAttribute, e.TitleAttribute, e.ChangedValue);
                     TitleAttributeChangedEvent?.Invoke(sender, new TitleAttributeChangedEventArgs((TitleAttributeType)SceneListSelectIndex, Position));
                     break;
-                case TitleAttributeType.TRANSPARENCY:
+                case TitleAttributeType.Transparency:
                     SceneListSelectIndex = (int)e.TitleAttribute;
                     TitleTransparencyAttributeChanged(sender, e);
                     break;
-                case TitleAttributeType.TEXT:
+                case TitleAttributeType.TextSetting:
                     break;
-                case TitleAttributeType.SHOWHIDE:
-                case TitleAttributeType.CAMERA:
+                case TitleAttributeType.ShowHide:
+                case TitleAttributeType.Camera:
                     // The "DontChangeSelectIndex" string keeps the current scene selection. The
                     // keyframe is then written to whatever attribute is selected at that index.
                     if (!(e.ChangedValue is string) ||
@@ -851,14 +851,14 @@ namespace Timeline.ViewModel
                     AddKeyframe(Position, attribute, e.TitleAttribute, e.ChangedValue);
                     TitleAttributeChangedEvent?.Invoke(sender, new TitleAttributeChangedEventArgs((TitleAttributeType)SceneListSelectIndex, Position));
                     break;
-                case TitleAttributeType.CONTENT:
+                case TitleAttributeType.TextObjects:
                     SceneListSelectIndex = (int)e.TitleAttribute;
                     var text = (string)e.ChangedValue;
-                    // CONTENT only updates the text model of the selected title. No keyframe is
+                    // TextObjects only updates the text model of the selected title. No keyframe is
                     // written.
                     Title3DTitleTextes[TitleSelectedIndex].Text = text;
                     break;
-                case TitleAttributeType.APPLYPACK:
+                case TitleAttributeType.ApplyPack:
                     // Only a path to an existing file is loaded. Anything else is ignored
                     // silently.
                     if (e.ChangedValue != null && e.ChangedValue is string &&
@@ -871,13 +871,13 @@ namespace Timeline.ViewModel
                         // document. Otherwise the last title is treated as newly added.
                         if (Document.WorkSpace.GetTitleCount() == 1)
                         {
-                            changedArgs = new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.NEWDOCTMUENT,
+                            changedArgs = new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.Open,
                                 Document);
                         }
                         else
                         {
                             changedArgs =
-                                new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.ADDTITLE,
+                                new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.Add,
                                 Document.WorkSpace.GetTitle(Document.WorkSpace.GetTitleCount() - 1));
                         }
 
@@ -886,15 +886,15 @@ namespace Timeline.ViewModel
                         Title3DTitleChanged(null, changedArgs);
                     }
                     break;
-                case TitleAttributeType.APPLYTITLE:
+                case TitleAttributeType.MaterialGallery:
                     if (e.ChangedValue != null && e.ChangedValue is MaterialGalleryAttributeData)
                     {
                         MaterialGalleryAttributeData materialGalleryAttributeData = e.ChangedValue as MaterialGalleryAttributeData;
-                        TitleColorAttributeChanged(sender, new TitleAttributeChangedEventArgs(TitleAttributeType.COLOR,
+                        TitleColorAttributeChanged(sender, new TitleAttributeChangedEventArgs(TitleAttributeType.Color,
                             materialGalleryAttributeData.ColorAttributeData));
-                        TitleTextureAttributeChanged(sender, new TitleAttributeChangedEventArgs(TitleAttributeType.TEXTURE,
+                        TitleTextureAttributeChanged(sender, new TitleAttributeChangedEventArgs(TitleAttributeType.Texture,
                             materialGalleryAttributeData.TextureAttributeData));
-                        TitleTransparencyAttributeChanged(sender, new TitleAttributeChangedEventArgs(TitleAttributeType.TRANSPARENCY,
+                        TitleTransparencyAttributeChanged(sender, new TitleAttributeChangedEventArgs(TitleAttributeType.Transparency,
                             materialGalleryAttributeData.TransparencyAttributeData));
                     }
                     break;
@@ -912,11 +912,11 @@ namespace Timeline.ViewModel
             PausePlayer();
             switch (e.Action)
             {
-                case TitlePluginTypeChangedAction.ADDPLUGIN:
-                case TitlePluginTypeChangedAction.MODIFYPLUGIN:
+                case TitlePluginTypeChangedAction.Add:
+                case TitlePluginTypeChangedAction.Changed:
                     AddPluginKeyframe(sender, e);
                     break;
-                case TitlePluginTypeChangedAction.DELETEPLUGIN:
+                case TitlePluginTypeChangedAction.Remove:
                     RemovePluginKeyframe(sender, e);
                     break;
             }
@@ -926,7 +926,7 @@ namespace Timeline.ViewModel
         {
             switch (e.PluginType)
             {
-                case TitlePluginType.DISTORT:
+                case TitlePluginType.Distort:
                     // Each plugin type has at most one attribute per title. An existing one is
                     // reused, otherwise a new one is appended after the built-in attributes and
                     // selected.
@@ -950,7 +950,7 @@ namespace Timeline.ViewModel
                     distortPlugin.AddKeyframe(Position, e.ChangedValue, DocumentLength);
                     TitlePluginChangedEvent?.Invoke(sender, e);
                     break;
-                case TitlePluginType.FRAME:
+                case TitlePluginType.Frame:
                     var frameIndex = CurrentTitle3DTitleAttribute.KeyFrameAttributes.OfType<ITitle3DTitleKeyFrameAttribute>().ToList().FindIndex(plugin => plugin is FramePluginAttributeData);
                     FramePluginAttributeData framePlugin = null;
                     if (frameIndex == -1)
@@ -968,7 +968,7 @@ namespace Timeline.ViewModel
 
                     framePlugin.AddKeyframe(Position, e.ChangedValue, DocumentLength);
                     break;
-                case TitlePluginType.EXPLOSION:
+                case TitlePluginType.Explosion:
                     var explosionIndex =
                         CurrentTitle3DTitleAttribute.KeyFrameAttributes.OfType<ITitle3DTitleKeyFrameAttribute>().ToList().
                             FindIndex(plugin => plugin is ExplosionPluginAttributeData);
@@ -990,7 +990,7 @@ namespace Timeline.ViewModel
                     explosionPlugin.AddKeyframe(Position, e.ChangedValue, DocumentLength);
                     TitlePluginChangedEvent?.Invoke(sender, e);
                     break;
-                case TitlePluginType.MOTIONPATH:
+                case TitlePluginType.MotionPath:
                     var motionIndex = CurrentTitle3DTitleAttribute.KeyFrameAttributes.OfType<ITitle3DTitleKeyFrameAttribute>().ToList().FindIndex(plugin => plugin is MotionPathPluginAttributeData);
                     MotionPathPluginAttributeData motionPlugin = null;
                     if (motionIndex == -1)
@@ -1009,7 +1009,7 @@ namespace Timeline.ViewModel
                     motionPlugin.AddKeyframe(Position, e.ChangedValue, DocumentLength);
                     TitlePluginChangedEvent?.Invoke(sender, e);
                     break;
-                case TitlePluginType.TWIST:
+                case TitlePluginType.Twist:
                     var twistIndex = CurrentTitle3DTitleAttribute.KeyFrameAttributes.OfType<ITitle3DTitleKeyFrameAttribute>().ToList().FindIndex(plugin => plugin is TwistPluginAttributeData);
                     TwistPluginAttributeData twistPlugin = null;
                     if (twistIndex == -1)
@@ -1028,12 +1028,12 @@ namespace Timeline.ViewModel
                     twistPlugin.AddKeyframe(Position, e.ChangedValue, DocumentLength);
                     TitlePluginChangedEvent?.Invoke(sender, e);
                     break;
-                case TitlePluginType.BEVEL:
-                    // The BEVEL plugin writes into the built-in bevel attribute at its fixed
+                case TitlePluginType.CustomBevel:
+                    // The CustomBevel plugin writes into the built-in bevel attribute at its fixed
                     // index, not into an appended plugin attribute.
-                    SceneListSelectIndex = (int)TitleAttributeType.BEVEL;
+                    SceneListSelectIndex = (int)TitleAttributeType.Bevel;
                     var attribute5 = CurrentTitle3DTitleAttribute.KeyFrameAttributes[SceneListSelectIndex];
-                    AddKeyframe(Position, attribute5, TitleAttributeType.BEVEL, e.ChangedValue);
+                    AddKeyframe(Position, attribute5, TitleAttributeType.Bevel, e.ChangedValue);
                     // This is reported as an attribute change whose args also carry the original
                     // plugin args.
                     TitleAttributeChangedEvent?.Invoke(sender, new TitleBevelPluginChangedEventArgs((TitleAttributeType)SceneListSelectIndex, Position, e));
@@ -1046,21 +1046,21 @@ namespace Timeline.ViewModel
             var index = -1;
             switch (e.PluginType)
             {
-                case TitlePluginType.DISTORT:
+                case TitlePluginType.Distort:
                     index = CurrentTitle3DTitleAttribute.KeyFrameAttributes.OfType<ITitle3DTitleKeyFrameAttribute>().ToList().FindIndex(plugin => plugin is DistortPluginAttributeData);
                     break;
-                case TitlePluginType.FRAME:
+                case TitlePluginType.Frame:
                     index = CurrentTitle3DTitleAttribute.KeyFrameAttributes.OfType<ITitle3DTitleKeyFrameAttribute>().ToList().FindIndex(plugin => plugin is FramePluginAttributeData);
                     break;
-                case TitlePluginType.EXPLOSION:
+                case TitlePluginType.Explosion:
                     index =
                         CurrentTitle3DTitleAttribute.KeyFrameAttributes.OfType<ITitle3DTitleKeyFrameAttribute>().ToList().
                             FindIndex(plugin => plugin is ExplosionPluginAttributeData);
                     break;
-                case TitlePluginType.MOTIONPATH:
+                case TitlePluginType.MotionPath:
                     index = CurrentTitle3DTitleAttribute.KeyFrameAttributes.OfType<ITitle3DTitleKeyFrameAttribute>().ToList().FindIndex(plugin => plugin is MotionPathPluginAttributeData);
                     break;
-                case TitlePluginType.TWIST:
+                case TitlePluginType.Twist:
                     index = CurrentTitle3DTitleAttribute.KeyFrameAttributes.OfType<ITitle3DTitleKeyFrameAttribute>().ToList().FindIndex(plugin => plugin is TwistPluginAttributeData);
                     break;
             }
@@ -1162,13 +1162,13 @@ namespace Timeline.ViewModel
         {
             // Only the three transform attributes feed the XYZ fields. Other selections leave the
             // fields unchanged.
-            if (SceneListSelectIndex == (int)TitleAttributeType.POSITION ||
-                SceneListSelectIndex == (int)TitleAttributeType.ORIENTATION ||
-                SceneListSelectIndex == (int)TitleAttributeType.SCALE)
+            if (SceneListSelectIndex == (int)TitleAttributeType.Position ||
+                SceneListSelectIndex == (int)TitleAttributeType.Orientation ||
+                SceneListSelectIndex == (int)TitleAttributeType.Scale)
             {
                 // With no titles or no interpolated value, the fields fall back to 1 for scale and
                 // 0 for position and orientation.
-                var defaultValue = SceneListSelectIndex == (int)TitleAttributeType.SCALE ? 1.0 : 0;
+                var defaultValue = SceneListSelectIndex == (int)TitleAttributeType.Scale ? 1.0 : 0;
                 var value = new DoubleThreeValue { value1 = defaultValue, value2 = defaultValue, value3 = defaultValue };
                 if (Document.WorkSpace.GetTitleCount() != 0)
                 {
@@ -1220,9 +1220,9 @@ namespace Timeline.ViewModel
             }
             switch (titleAttributeType)
             {
-                case TitleAttributeType.POSITION:
-                case TitleAttributeType.ORIENTATION:
-                case TitleAttributeType.SCALE:
+                case TitleAttributeType.Position:
+                case TitleAttributeType.Orientation:
+                case TitleAttributeType.Scale:
                     attribute.AddKeyframe(Position, new DoubleThreeValue
                     {
                         value1 = xValue,
@@ -1233,25 +1233,25 @@ namespace Timeline.ViewModel
                     // CheckPositionOnKeyframe also sets.
                     attribute.IsOnKeyframe = 0;
                     break;
-                case TitleAttributeType.COLOR:
+                case TitleAttributeType.Color:
 
                     break;
-                case TitleAttributeType.TEXTURE:
+                case TitleAttributeType.Texture:
 
                     break;
-                case TitleAttributeType.BEVEL:
+                case TitleAttributeType.Bevel:
 
                     break;
-                case TitleAttributeType.TRANSPARENCY:
+                case TitleAttributeType.Transparency:
 
                     break;
-                case TitleAttributeType.TEXT:
+                case TitleAttributeType.TextSetting:
 
                     break;
-                case TitleAttributeType.SHOWHIDE:
+                case TitleAttributeType.ShowHide:
 
                     break;
-                case TitleAttributeType.CAMERA:
+                case TitleAttributeType.Camera:
 
                     break;
             }
@@ -1284,11 +1284,11 @@ namespace Timeline.ViewModel
             if (sender == this)
                 return;
 
-            // In camera mode the drag is forwarded with CAMERA as its type, and no XYZ value
+            // In camera mode the drag is forwarded with Camera as its type, and no XYZ value
             // changes here.
-            if (SceneListSelectIndex == (int)TitleAttributeType.CAMERA)
+            if (SceneListSelectIndex == (int)TitleAttributeType.Camera)
             {
-                e.DragAttributeType = TitleAttributeType.CAMERA;
+                e.DragAttributeType = TitleAttributeType.Camera;
                 PreviewPlayerDragEvent?.Invoke(sender, e);
                 return;
             }
@@ -1301,7 +1301,7 @@ namespace Timeline.ViewModel
             // This suppresses an undo point for each axis assignment while the drag updates X, Y
             // and Z.
             _pausePrepare = true;
-            if (e.DragMouseType == DragMouseType.ROTATION)
+            if (e.DragMouseType == DragMouseType.MiddleButton)
             {
                 AdjustZValue(e);
             }
@@ -1316,15 +1316,15 @@ namespace Timeline.ViewModel
         {
             switch (DragType)
             {
-                case DragType.XYZ:
+                case DragType.Move:
                     // Drag deltas are divided by 100. Example: a delta of 50 moves Z by 0.5.
                     ZValue = ZValue + previewPlayerDragEventArgs.ZValue / 100;
                     break;
-                case DragType.ORIENTATION:
+                case DragType.Rotate:
                     // In orientation mode the drag direction is inverted.
                     ZValue = ZValue - previewPlayerDragEventArgs.ZValue / 100;
                     break;
-                case DragType.SCALE:
+                case DragType.Resize:
                     double scaleZValue = ZValue;
                     scaleZValue = scaleZValue + previewPlayerDragEventArgs.ZValue / 100;
                     // Scale never drops below 0.
@@ -1338,17 +1338,17 @@ namespace Timeline.ViewModel
         {
             switch (DragType)
             {
-                case DragType.XYZ:
+                case DragType.Move:
                     XValue = XValue + previewPlayerDragEventArgs.XValue / 100;
                     // Screen Y runs opposite to the title's Y, so the delta is subtracted.
                     YValue = YValue - previewPlayerDragEventArgs.YValue / 100;
                     break;
-                case DragType.ORIENTATION:
+                case DragType.Rotate:
                     // In orientation mode vertical drag turns X and horizontal drag turns Y.
                     XValue = XValue - previewPlayerDragEventArgs.YValue / 100;
                     YValue = YValue - previewPlayerDragEventArgs.XValue / 100;
                     break;
-                case DragType.SCALE:
+                case DragType.Resize:
                     //correct for 0 and negative scale values - scale value should only be positive
                     double scaleXValue = XValue;
                     double scaleYValue = YValue;
@@ -1433,7 +1433,7 @@ namespace Timeline.ViewModel
                     // Only colour and transparency are keyed with their interpolated value at the
                     // playhead. Transforms use the current XYZ fields, and the others get null,
                     // which AddKeyframe skips.
-                    if (SceneListSelectIndex == (int)TitleAttributeType.COLOR || SceneListSelectIndex == (int)TitleAttributeType.TRANSPARENCY)
+                    if (SceneListSelectIndex == (int)TitleAttributeType.Color || SceneListSelectIndex == (int)TitleAttributeType.Transparency)
                     {
                         autoValue = keyframeAttribute.Interpolate(Position / DocumentLength);
                     }
@@ -1556,11 +1556,11 @@ namespace Timeline.ViewModel
             // added titles.
             if (Document.WorkSpace.GetTitleCount() == 1)
             {
-                changedArgs = new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.NEWDOCTMUENT, Document);
+                changedArgs = new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.Open, Document);
             }
             else
             {
-                changedArgs = new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.ADDTITLE, newTitle);
+                changedArgs = new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.Add, newTitle);
             }
             Title3DTitleChanged(null, changedArgs);
         }
@@ -1648,7 +1648,7 @@ namespace Timeline.ViewModel
                             _selectedColorFaces.Remove(faceType);
                             // After a removal, the first remaining face is reported as the active
                             // one.
-                            TitleColorFaceTypeChangedEvent?.Invoke(this, new TitleColorFaceTypeChangedEventArgs(TitleAttributeType.COLOR, _selectedColorFaces, _selectedColorFaces[0]));
+                            TitleColorFaceTypeChangedEvent?.Invoke(this, new TitleColorFaceTypeChangedEventArgs(TitleAttributeType.Color, _selectedColorFaces, _selectedColorFaces[0]));
                         }
                     }
                     else
@@ -1657,7 +1657,7 @@ namespace Timeline.ViewModel
                         // The list is kept sorted so its first entry, used after a removal, is
                         // deterministic.
                         _selectedColorFaces.Sort();
-                        TitleColorFaceTypeChangedEvent?.Invoke(this, new TitleColorFaceTypeChangedEventArgs(TitleAttributeType.COLOR, _selectedColorFaces, faceType));
+                        TitleColorFaceTypeChangedEvent?.Invoke(this, new TitleColorFaceTypeChangedEventArgs(TitleAttributeType.Color, _selectedColorFaces, faceType));
                     }
                 }
             }
@@ -1692,7 +1692,7 @@ namespace Timeline.ViewModel
                 var item = CurrentTitle3DTitleAttribute.KeyFrameAttributes[index];
                 var value = (DoubleThreeValue)item.Interpolate(Position / DocumentLength);
                 var defaultValue = 0.0;
-                if (index == (int)DragType.SCALE)
+                if (index == (int)DragType.Resize)
                 {
                     defaultValue = 1.0;
                 }
@@ -1744,7 +1744,7 @@ namespace Timeline.ViewModel
                 var item = CurrentTitle3DTitleAttribute.KeyFrameAttributes[index];
                 var value = (DoubleThreeValue)item.Interpolate(Position / DocumentLength);
                 var defaultValue = 0.0;
-                if (index == (int)DragType.SCALE)
+                if (index == (int)DragType.Resize)
                 {
                     defaultValue = 1.0;
                 }
@@ -1760,24 +1760,24 @@ namespace Timeline.ViewModel
         {
             switch (titleAttributeType)
             {
-                case TitleAttributeType.POSITION:
-                case TitleAttributeType.ORIENTATION:
-                case TitleAttributeType.SCALE:
+                case TitleAttributeType.Position:
+                case TitleAttributeType.Orientation:
+                case TitleAttributeType.Scale:
                     // Transform keyframes always take the current XYZ backing fields. The value
                     // argument is ignored for them.
                     keyframeAttribute.AddKeyframe(positon, new DoubleThreeValue() { value1 = _xValue, value2 = _yValue, value3 = _zValue }, DocumentLength);
                     break;
-                case TitleAttributeType.COLOR:
+                case TitleAttributeType.Color:
                     if (value is ColorAttributeData)
                     {
                         (value as ColorAttributeData).SelectedColorFaces = _selectedColorFaces;
                     }
                     keyframeAttribute.AddKeyframe(positon, value, DocumentLength);
                     break;
-                case TitleAttributeType.TRANSPARENCY:
+                case TitleAttributeType.Transparency:
                     keyframeAttribute.AddKeyframe(positon, value, DocumentLength);
                     break;
-                case TitleAttributeType.TEXTURE:
+                case TitleAttributeType.Texture:
                     // Texture, bevel, show/hide and camera are not keyed when the value is null.
                     if (value != null)
                     {
@@ -1788,16 +1788,16 @@ namespace Timeline.ViewModel
                         keyframeAttribute.AddKeyframe(positon, value, DocumentLength);
                     }
                     break;
-                case TitleAttributeType.BEVEL:
+                case TitleAttributeType.Bevel:
                     if (value != null)
                     {
                         keyframeAttribute.AddKeyframe(positon, value, DocumentLength);
                     }
                     break;
-                case TitleAttributeType.TEXT:
+                case TitleAttributeType.TextSetting:
                     break;
-                case TitleAttributeType.SHOWHIDE:
-                case TitleAttributeType.CAMERA:
+                case TitleAttributeType.ShowHide:
+                case TitleAttributeType.Camera:
                     if (value != null)
                     {
                         keyframeAttribute.AddKeyframe(positon, value, DocumentLength);
@@ -1881,8 +1881,8 @@ namespace Timeline.ViewModel
                 {
                     Document.WorkSpace.SetSelectIndex(-1);
                 }
-                // Listeners get SELECT with the new first title, or null when none remain.
-                Title3DTitleChangedEvent?.Invoke(this, new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.SELECT, Document.WorkSpace.GetTitleCount() > 0 ? TitleList[_titleSelectedIndex] : null));
+                // Listeners get Select with the new first title, or null when none remain.
+                Title3DTitleChangedEvent?.Invoke(this, new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.Select, Document.WorkSpace.GetTitleCount() > 0 ? TitleList[_titleSelectedIndex] : null));
                 Notify("IsEmptyTitle");
                 Notify("KeyFrameAttributes");
                 Notify("CurrentTitle3DTitleAttribute");

@@ -328,7 +328,7 @@ namespace PreviewPlayer.ViewModel
                 // non-negative values.
                 if (idx >= 0)
                 {
-                    this.Title3DTitleChangedEvent?.Invoke(this, new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.SelectElement, ((Document.Document)this.Document).WorkSpace.GetTitle((uint)idx)));
+                    this.Title3DTitleChangedEvent?.Invoke(this, new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.Select, ((Document.Document)this.Document).WorkSpace.GetTitle((uint)idx)));
                     return true;
                 }
             }
@@ -342,13 +342,13 @@ namespace PreviewPlayer.ViewModel
                 return;
             switch (e.Action)
             {
-                case Title3DTitleChangedAction.InitWorkspace:
+                case Title3DTitleChangedAction.Open:
                     break;
-                case Title3DTitleChangedAction.AddElement:
+                case Title3DTitleChangedAction.Add:
                     break;
-                case Title3DTitleChangedAction.DeleteElement:
+                case Title3DTitleChangedAction.Remove:
                     break;
-                case Title3DTitleChangedAction.SelectElement:
+                case Title3DTitleChangedAction.Select:
                     break;
             }
         }
@@ -360,24 +360,24 @@ namespace PreviewPlayer.ViewModel
                 return;
             switch (e.TitleAttribute)
             {
-                case TitleAttributeType.Name:
+                case TitleAttributeType.TextSetting:
                     break;
-                case TitleAttributeType.Image:
+                case TitleAttributeType.Texture:
                     break;
-                case TitleAttributeType.KeyframeTime:
+                case TitleAttributeType.Camera:
                     break;
-                case TitleAttributeType.KeyframeValue:
-                case TitleAttributeType.HitTime:
-                case TitleAttributeType.Visible:
-                case TitleAttributeType.Lock:
-                case TitleAttributeType.Delete:
-                case TitleAttributeType.DeleteKeyFrame:
+                case TitleAttributeType.Position:
+                case TitleAttributeType.Orientation:
+                case TitleAttributeType.ShowHide:
+                case TitleAttributeType.Scale:
+                case TitleAttributeType.Color:
+                case TitleAttributeType.Transparency:
                     if (this.IsPlay)
                     {
                         this.Pause();
                     }
                     break;
-                case TitleAttributeType.Text:
+                case TitleAttributeType.TextObjects:
                     break;
             }
         }
@@ -700,9 +700,9 @@ namespace PreviewPlayer.ViewModel
             // brightness.
             color = SkinPackage.Util.ColorUtil.HSBtoRGB(Alpha, (int)Hue, (int)Saturation, (int)Brightness);
             ambientLight.GetColor().SetDouble3((double)color.R / 255.0, (double)color.G / 255.0, (double)color.B / 255.0);
-            // Raised as a Visible change with the "DontChangeSelectIndex" marker so other views
+            // Raised as a ShowHide change with the "DontChangeSelectIndex" marker so other views
             // redraw without touching selection.
-            TitleAttributeChangedEvent?.Invoke(this, new TitleAttributeChangedEventArgs(TitleAttributeType.Visible, "DontChangeSelectIndex"));//发送视图区域更新消息
+            TitleAttributeChangedEvent?.Invoke(this, new TitleAttributeChangedEventArgs(TitleAttributeType.ShowHide, "DontChangeSelectIndex"));//发送视图区域更新消息
         }
         #endregion
         #endregion
@@ -788,9 +788,9 @@ namespace PreviewPlayer.ViewModel
             // With exactly one title the whole workspace is re-initialised from the document;
             // otherwise only the added title is announced.
             if (this.Document.WorkSpace.GetTitleCount() == 1)//如果第一个text为摧毁重建后的，使用InitDoc，如果第一个text为由水印图补画第一个，就使用newEle来刷新
-                eventargs = new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.InitWorkspace, this.Document);
+                eventargs = new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.Open, this.Document);
             else
-                eventargs = new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.AddElement, titl);
+                eventargs = new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.Add, titl);
             this.Title3DTitleChangedEvent?.Invoke(this, eventargs);
         }
 
@@ -821,7 +821,7 @@ namespace PreviewPlayer.ViewModel
             MouseWheelUpDown(false);
         }
         /// <summary>
-        /// Wheel movement is sent as a drag of +10 or -10 with WheelMove type and zero x and y, so
+        /// Wheel movement is sent as a drag of +10 or -10 with MiddleButton type and zero x and y, so
         /// the selected titles move through the same path as a mouse drag.
         /// </summary>
         private void MouseWheelUpDown(bool isUp)
@@ -830,7 +830,7 @@ namespace PreviewPlayer.ViewModel
             {
                 Pause();
             }
-            this.PreviewPlayerDragEvent?.Invoke(this, new PreviewPlayerDragEventArgs(0, 0, isUp ? 10 : -10, Api.DragMouseType.WheelMove));//鼠标滚轮前推或后推动虽然是鼠标“类型”和对应的值与左右键拖动都不一样，但最终都是使每一个被选中的text向某个方向移动某长度的动作，所以也就使用一个事件来发送消息
+            this.PreviewPlayerDragEvent?.Invoke(this, new PreviewPlayerDragEventArgs(0, 0, isUp ? 10 : -10, Api.DragMouseType.MiddleButton));//鼠标滚轮前推或后推动虽然是鼠标“类型”和对应的值与左右键拖动都不一样，但最终都是使每一个被选中的text向某个方向移动某长度的动作，所以也就使用一个事件来发送消息
         }
         #endregion
         #endregion
