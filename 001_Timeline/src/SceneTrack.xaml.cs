@@ -1,7 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Input;
 using System.ComponentModel;
+using Api.AttributesData;
 using Title3DAdapter;
 using Timeline.ViewModel;
 
@@ -15,6 +17,7 @@ namespace Timeline
         public SceneTrack()
         {
             InitializeComponent();
+            mainGrid.AddHandler(TimelineKeyframe.KeyframeDragEvent, new RoutedEventHandler(OnKeyframeDrag));
         }
 
         /// <summary>
@@ -41,6 +44,33 @@ namespace Timeline
                 lb.SelectedIndex = -1;
                 lb.SetBinding(ListBox.SelectedIndexProperty, binding);
             }
+        }
+
+        /// <summary>
+        /// A dragged marker moves its keyframe to the time under the pointer, and the attribute
+        /// moves its track keyframe with it.
+        /// </summary>
+        private void OnKeyframeDrag(object sender, RoutedEventArgs e)
+        {
+            var args = e as KeyframeDragEventArgs;
+            var keyframe = (e.OriginalSource as FrameworkElement).DataContext as KeyFrameValue;
+            if (args.DragType == KeyframeDragEventArgs.DragTypeEnum.DragMove && keyframe != null)
+            {
+                TimeRangeListBox lb = mainGrid.Children[0] as TimeRangeListBox;
+                keyframe.Time = lb.GetTimeFromX(Mouse.GetPosition(lb).X);
+            }
+        }
+
+        /// <summary>
+        /// A right click on a marker deletes its keyframe from the row's attribute, which the
+        /// marker carries in its Tag.
+        /// </summary>
+        private void Keyframe_MouseRightButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            TimelineViewModel vm = DataContext as TimelineViewModel;
+            var marker = sender as FrameworkElement;
+            vm.DeleteKeyframeCommand.Execute(new object[] { marker.DataContext, marker.Tag });
+            e.Handled = true;
         }
     }
 }

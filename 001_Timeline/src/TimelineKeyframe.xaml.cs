@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Input;
 using Title3DAdapter;
 
 
@@ -58,6 +59,34 @@ namespace Timeline
         protected override void OnVisibleStartTimeChanged()
         {
             Update();
+        }
+
+        /// <summary>
+        /// A press on the marker starts a drag and holds the mouse until it is released.
+        /// </summary>
+        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            CaptureMouse();
+            RaiseEvent(new KeyframeDragEventArgs(KeyframeDragEvent, this, KeyframeDragEventArgs.DragTypeEnum.DragStart));
+            e.Handled = true;
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            if (IsMouseCaptured)
+            {
+                RaiseEvent(new KeyframeDragEventArgs(KeyframeDragEvent, this, KeyframeDragEventArgs.DragTypeEnum.DragMove));
+            }
+        }
+
+        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            if (IsMouseCaptured)
+            {
+                ReleaseMouseCapture();
+                RaiseEvent(new KeyframeDragEventArgs(KeyframeDragEvent, this, KeyframeDragEventArgs.DragTypeEnum.DragComplete));
+                e.Handled = true;
+            }
         }
 
     }

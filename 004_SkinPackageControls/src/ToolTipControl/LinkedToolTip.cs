@@ -6,10 +6,18 @@ using SkinPackage.Controls.ToolTipControl.Util;
 
 namespace SkinPackage.Controls.ToolTipControl
 {
-    public class LinkedToolTip : Popup
+    public partial class LinkedToolTip : Popup
     {
         internal static Type ElementType;
         internal static LinkedToolTip Instance { get; set; }
+
+        /// <summary>
+        /// Loads the popup's view of its ToolTipDataContext.
+        /// </summary>
+        public LinkedToolTip()
+        {
+            InitializeComponent();
+        }
 
         /// <summary>
         /// A single Popup shared by all users, created with transparency when the type is first

@@ -87,7 +87,7 @@ namespace SkinPackage.Controls.ToolTipControl
                         // query already. For example, "...?page=2" becomes
                         // "...?page=2&langue_id=1" under a French UI.
                         myUriBuilder.AppendFormat("&langue_id={0}", CurrentLanguageId);
-                        Process.Start(new ProcessStartInfo(myUriBuilder.ToString()));
+                        Process.Start(new ProcessStartInfo(myUriBuilder.ToString()) { UseShellExecute = true });
                     }
                 }
                 catch (Exception exc)
