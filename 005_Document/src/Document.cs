@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
@@ -14,7 +13,7 @@ namespace Document
     /// saved workspace states, and the workspace's rendering and picking for the preview. Positions
     /// are in seconds; the engine's times are normalised, so it gets position / DocumentLength.
     /// </summary>
-    public class Document : IDocument
+    public class Document : ObservableObject, IDocument
     {
         private readonly List<uint> _undoList = new List<uint>();
         private readonly List<uint> _redoList = new List<uint>();
@@ -30,11 +29,6 @@ namespace Document
         {
             this.WorkSpace = new Title3DWorkspace();
         }
-
-        /// <summary>
-        /// Occurs when DocumentLength or AspectRatio changes.
-        /// </summary>
-        public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
         /// Occurs when undo or redo has replaced the workspace's state.
@@ -210,11 +204,6 @@ namespace Document
         private double ToEngineTime(double position)
         {
             return position / this.DocumentLength;
-        }
-
-        private void Notify(string propertyName)
-        {
-            this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }
 }
