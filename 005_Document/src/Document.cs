@@ -10,13 +10,15 @@ namespace Document
 {
     /// <summary>
     /// The program's document: one workspace, its length and aspect ratio, undo and redo over
-    /// saved workspace states, and the workspace's rendering and picking for the preview. Positions
-    /// are in seconds; the engine's times are normalised, so it gets position / DocumentLength.
+    /// saved workspace states with the length beside each, and the workspace's rendering and
+    /// picking for the preview. Positions are in seconds; the engine's times are normalised, so it
+    /// gets position / DocumentLength.
     /// </summary>
     public class Document : ObservableObject, IDocument
     {
         private readonly List<uint> _undoList = new List<uint>();
         private readonly List<uint> _redoList = new List<uint>();
+        private readonly Dictionary<uint, double> _savedLengths = new Dictionary<uint, double>();
         private double _documentLength = 10.0;
         private AspectRatioEnum _aspectRatio;
         private int _renderWidth;
@@ -98,7 +100,7 @@ namespace Document
         /// </summary>
         public void PrepareDoAction()
         {
-            _undoList.Add(this.WorkSpace.SaveState());
+            _undoList.Add(this.SaveState());
             _redoList.Clear();
             this.UndoRedoChangedEvent?.Invoke();
         }
@@ -194,11 +196,22 @@ namespace Document
             }
             uint id = from[from.Count - 1];
             from.RemoveAt(from.Count - 1);
-            to.Add(this.WorkSpace.SaveState());
+            to.Add(this.SaveState());
             this.WorkSpace.RestoreState(id);
+            this.DocumentLength = _savedLengths[id];
             this.UndoRedoChangedEvent?.Invoke();
             this.DocumentChangedEvent?.Invoke();
             return true;
+        }
+
+        /// <summary>
+        /// Saves the workspace's state and keeps the document's length beside it.
+        /// </summary>
+        private uint SaveState()
+        {
+            uint id = this.WorkSpace.SaveState();
+            _savedLengths[id] = this.DocumentLength;
+            return id;
         }
 
         private double ToEngineTime(double position)

@@ -41,6 +41,23 @@ namespace Tests
         }
 
         [Fact]
+        public void UndoAndRedoSetTheLengthBackBeforeTheDocumentChanges()
+        {
+            var document = new Document.Document { DocumentLength = 20 };
+            document.PrepareDoAction();
+            document.DocumentLength = 40;
+            var changed = new System.Collections.Generic.List<string>();
+            document.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+            document.DocumentChangedEvent += () => changed.Add("DocumentChanged");
+
+            Assert.True(document.UndoOne());
+            Assert.Equal(20, document.DocumentLength);
+            Assert.True(document.RedoOne());
+            Assert.Equal(40, document.DocumentLength);
+            Assert.Equal(new[] { "DocumentLength", "DocumentChanged", "DocumentLength", "DocumentChanged" }, changed);
+        }
+
+        [Fact]
         public void LengthChangeIsAnnouncedOnce()
         {
             var document = new Document.Document();

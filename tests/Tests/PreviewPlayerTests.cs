@@ -113,6 +113,19 @@ namespace Tests
         }
 
         [Fact]
+        public void PositionHandedInWhilePlayingIsWherePlaybackContinues()
+        {
+            _player.PlayPauseCommand.Execute(null);
+
+            _player.PreviewPlayerStatusChanged(new object(), new PreviewPlayerStatusChangedEventArgs(true, 5));
+            Thread.Sleep(50);
+            _player.DoRender(IntPtr.Zero, false);
+
+            Assert.True(_player.IsPlay);
+            Assert.InRange(_player.Position, 5.01, 6);
+        }
+
+        [Fact]
         public void WheelPausesThenDragsAlongZ()
         {
             var drags = new List<PreviewPlayerDragEventArgs>();

@@ -421,8 +421,8 @@ namespace PreviewPlayer.ViewModel
         #region Add for WorkSpace
         /// <summary>
         /// Ignores its own events to avoid echo loops. NaN means "position unchanged" and negative
-        /// positions are clamped to 0. Setting Position raises its own status event with this as
-        /// sender.
+        /// positions are clamped to 0. A new position while playing restarts the play clock from
+        /// it. Setting Position raises its own status event with this as sender.
         /// </summary>
         public void PreviewPlayerStatusChanged(object sender, PreviewPlayerStatusChangedEventArgs e)
         {
@@ -430,7 +430,13 @@ namespace PreviewPlayer.ViewModel
                 return;
             if (!double.IsNaN(e.Position))
             {
-                this.Position = e.Position < 0.0 ? 0.0 : e.Position;
+                double position = e.Position < 0.0 ? 0.0 : e.Position;
+                if (this.IsPlay && position != this._position)
+                {
+                    this._playTime = DateTime.Now;
+                    this._playPosition = position;
+                }
+                this.Position = position;
             }
             // Only a remote stop is applied here; a remote play request does not start local
             // playback.
