@@ -1,7 +1,7 @@
 // Stand-in for the native 3D title engine (Title3DAdapter), not the engine itself: it keeps the
 // titles, camera and lights and saves whole states for undo, but it renders nothing. Picking and
 // unprojection use one plain projection: for a w x h view, world (x, y) on the z = 0 plane is at
-// pixel (w/2 + x*h/4, h/2 - y*h/4).
+// pixel (w/2 + x*h/4, h/2 - y*h/4). A title pack is a text file that holds one title: its text.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -65,20 +65,18 @@ namespace Title3DAdapter
         }
 
         /// <summary>
-        /// Loads a title pack. In this stand-in a pack is a text file with one title text a line,
-        /// each line a new title; without append the old titles go first.
+        /// Loads a title pack. In this stand-in a pack is a text file holding one title, whose text
+        /// is the file's text without its trailing line breaks; without append the old titles go
+        /// first.
         /// </summary>
         public void LoadFromMemoryFile(string path, bool append)
         {
-            string[] lines = File.ReadAllLines(path);
+            string text = File.ReadAllText(path).TrimEnd('\r', '\n');
             if (!append)
             {
                 _titles.Clear();
             }
-            foreach (string line in lines)
-            {
-                this.CreateTitle().SetText(line);
-            }
+            this.CreateTitle().SetText(text);
         }
 
         /// <summary>

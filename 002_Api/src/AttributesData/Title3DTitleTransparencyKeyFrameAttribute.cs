@@ -46,8 +46,10 @@ namespace Api.AttributesData
             else if (value == null)
             {
                 // Interpolate expects a normalized time, so time is divided by duration here as
-                // well.
-                KeyframeList.Add(CreateKeyframe(time, Interpolate(time / duration), duration));
+                // well. The value is kept as a DoubleValue, as EnableDisableKeyframe reads it.
+                DoubleValue current = new DoubleValue();
+                current.SetDouble((double)Interpolate(time / duration));
+                KeyframeList.Add(CreateKeyframe(time, current, duration));
             }
         }
 
