@@ -48,7 +48,7 @@ namespace Timeline
 
         /// <summary>
         /// A dragged marker moves its keyframe to the time under the pointer, and the attribute
-        /// moves its track keyframe with it.
+        /// moves its track keyframe with it; when the drag completes, the row sorts again.
         /// </summary>
         private void OnKeyframeDrag(object sender, RoutedEventArgs e)
         {
@@ -58,6 +58,12 @@ namespace Timeline
             {
                 TimeRangeListBox lb = mainGrid.Children[0] as TimeRangeListBox;
                 keyframe.Time = lb.GetTimeFromX(Mouse.GetPosition(lb).X);
+            }
+            else if (args.DragType == KeyframeDragEventArgs.DragTypeEnum.DragComplete)
+            {
+                // The row's default view, which the jumps read in time order, sorts again.
+                var attribute = (e.OriginalSource as FrameworkElement).Tag as ITitle3DTitleKeyFrameAttribute;
+                CollectionViewSource.GetDefaultView(attribute.KeyframeList).Refresh();
             }
         }
 

@@ -26,6 +26,15 @@ namespace Timeline
             vm.PropertyChanged += OnModelPropertyChange;
         }
 
+        /// <summary>
+        /// A click or the focus anywhere in a row selects that row first, so that the row's
+        /// buttons act on the attribute of their own row.
+        /// </summary>
+        private void ListBoxItem_SelectFirst(object sender, RoutedEventArgs e)
+        {
+            ((ListBoxItem)sender).IsSelected = true;
+        }
+
         private void OnModelPropertyChange(object sender, PropertyChangedEventArgs e)
         {
             TimelineViewModel vm = DataContext as TimelineViewModel;

@@ -70,6 +70,13 @@ namespace Timeline {
         {
             Update();
         }
+        /// <summary>
+        /// A zoom changes the span alone, which maps the same time to a new x.
+        /// </summary>
+        protected override void OnVisibleTimespanChanged()
+        {
+            Update();
+        }
 
         #endregion
     }

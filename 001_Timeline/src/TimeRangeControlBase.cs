@@ -12,7 +12,7 @@ namespace Timeline
         public static readonly DependencyProperty VisibleStartTimeProperty =
             DependencyProperty.Register("VisibleStartTime", typeof(double), typeof(TimeRangeControlBase), new PropertyMetadata(OnVisibleStartTimeChanged));
         public static readonly DependencyProperty VisibleTimespanProperty =
-            DependencyProperty.Register("VisibleTimespan", typeof(double), typeof(TimeRangeControlBase));
+            DependencyProperty.Register("VisibleTimespan", typeof(double), typeof(TimeRangeControlBase), new PropertyMetadata(OnVisibleTimespanChanged));
         public static readonly DependencyProperty RangeStartProperty =
             DependencyProperty.Register("RangeStart", typeof(double), typeof(TimeRangeControlBase));
         public static readonly DependencyProperty RangeEndProperty =
@@ -45,10 +45,15 @@ namespace Timeline
         {
             (d as TimeRangeControlBase).OnVisibleStartTimeChanged();
         }
+        private static void OnVisibleTimespanChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            (d as TimeRangeControlBase).OnVisibleTimespanChanged();
+        }
 
         #endregion
         #region Methods
         protected virtual void OnVisibleStartTimeChanged() { }
+        protected virtual void OnVisibleTimespanChanged() { }
 
         protected virtual double GetTimeFromX(double x)
         {
