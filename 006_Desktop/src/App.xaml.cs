@@ -5,7 +5,8 @@ using SkinPackage.Controls.ToolTipControl;
 namespace Desktop
 {
     /// <summary>
-    /// The application: merges the skin's strings, starts the extenders and opens the main window.
+    /// The application: merges the skin's strings and tooltip style, starts the extenders and opens
+    /// the main window.
     /// </summary>
     public partial class App : Application
     {

@@ -16,7 +16,6 @@ namespace Desktop
     {
         private readonly TimelineViewModel _timeline;
         private readonly PreviewPlayerViewModel _player;
-        private double _shownPosition = double.NaN;
         private Point _dragPoint;
         private DragMouseType _dragMouseType;
         private bool _isDragging;
@@ -45,16 +44,29 @@ namespace Desktop
         }
 
         /// <summary>
-        /// Each frame advances playback, and the preview image is redrawn when the position moved.
+        /// Each frame advances playback and redraws the preview image, so that edits at a still
+        /// playhead show too.
         /// </summary>
         private void OnRendering(object sender, EventArgs e)
         {
             _player.DoRender(IntPtr.Zero, false);
-            if (_player.Position != _shownPosition)
-            {
-                _shownPosition = _player.Position;
-                _player.DoRenderBg(previewImage);
-            }
+            _player.DoRenderBg(previewImage);
+        }
+
+        /// <summary>
+        /// Ctrl+Z goes back one undo point of the document.
+        /// </summary>
+        private void Undo_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            _player.Document.UndoOne();
+        }
+
+        /// <summary>
+        /// Ctrl+Y goes forward one redo point of the document.
+        /// </summary>
+        private void Redo_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            _player.Document.RedoOne();
         }
 
         /// <summary>
