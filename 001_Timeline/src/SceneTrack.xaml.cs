@@ -26,7 +26,18 @@ namespace Timeline
         private void Grid_Loaded(object sender, RoutedEventArgs e)
         {
             TimelineViewModel vm = DataContext as TimelineViewModel;
+            vm.PropertyChanged -= OnModelPropertyChange;
             vm.PropertyChanged += OnModelPropertyChange;
+        }
+
+        /// <summary>
+        /// Releases the view model's hold on this control until it loads again.
+        /// </summary>
+        private void Grid_Unloaded(object sender, RoutedEventArgs e)
+        {
+            TimelineViewModel vm = DataContext as TimelineViewModel;
+            if (vm != null)
+                vm.PropertyChanged -= OnModelPropertyChange;
         }
 
         private void OnModelPropertyChange(object sender, PropertyChangedEventArgs e)

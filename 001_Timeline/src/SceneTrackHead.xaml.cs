@@ -23,7 +23,18 @@ namespace Timeline
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             TimelineViewModel vm = DataContext as TimelineViewModel;
+            vm.PropertyChanged -= OnModelPropertyChange;
             vm.PropertyChanged += OnModelPropertyChange;
+        }
+
+        /// <summary>
+        /// Releases the view model's hold on this control until it loads again.
+        /// </summary>
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            TimelineViewModel vm = DataContext as TimelineViewModel;
+            if (vm != null)
+                vm.PropertyChanged -= OnModelPropertyChange;
         }
 
         /// <summary>

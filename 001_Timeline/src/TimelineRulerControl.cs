@@ -298,14 +298,15 @@ namespace Timeline
                 int fpsRounded = FramesPerSecondsRounded;
 
                 // Short major steps get a tick per frame; up to one second the largest frame
-                // divisor is used; longer steps get ticks only at major steps.
+                // step is used where it divides the major step (a prime rate's fps/2 does not);
+                // otherwise ticks fall only at major steps.
                 if (_major_ticks <= fpsRounded / 2)
                 {
                     _minor_ticks = 1;
                 }
                 else if (_major_ticks <= fpsRounded)
                 {
-                    if (_possibleFrameValuesLength > 0)
+                    if (_possibleFrameValuesLength > 0 && _major_ticks % _PossibleFrameValues[_possibleFrameValuesLength] == 0)
                     {
                         _minor_ticks = _PossibleFrameValues[_possibleFrameValuesLength];
                     }

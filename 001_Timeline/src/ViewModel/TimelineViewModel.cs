@@ -266,9 +266,9 @@ namespace Timeline.ViewModel
         {
             get
             {
-                // When the index is past the end, a new empty collection is returned on each call,
-                // so anything added to it is not kept.
-                if (TitleSelectedIndex < Title3DTitleAttributes.Count)
+                // When the index is outside the list, such as -1 with no titles, a new empty
+                // collection is returned on each call, so anything added to it is not kept.
+                if (TitleSelectedIndex >= 0 && TitleSelectedIndex < Title3DTitleAttributes.Count)
                 {
                     return Title3DTitleAttributes[TitleSelectedIndex].KeyFrameAttributes;
                 }
@@ -967,6 +967,7 @@ namespace Timeline.ViewModel
                     }
 
                     framePlugin.AddKeyframe(Position, e.ChangedValue, DocumentLength);
+                    TitlePluginChangedEvent?.Invoke(sender, e);
                     break;
                 case TitlePluginType.Explosion:
                     var explosionIndex =
