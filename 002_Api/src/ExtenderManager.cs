@@ -109,6 +109,10 @@ namespace Api
             /// </summary>
             public bool bInitRetry;
             /// <summary>
+            /// Initialisation failed; it is not tried again.
+            /// </summary>
+            public bool bInitFailed;
+            /// <summary>
             /// Registry object.
             /// </summary>
             public ExtenderRegistration xReg;
@@ -218,8 +222,8 @@ namespace Api
         /// <returns>The result of the initialisation.</returns>
         public Result Initialize(bool allowPartlyFailed)
         {
-            // Any exception from loading or PostInit ends here as Failed. _isInitialized then
-            // stays false, so Shutdown skips every extender.
+            // Any exception from loading or PostInit ends here as Failed. A failure shuts down
+            // the extenders whose Init ran and empties the lists, so nothing stays started.
             Result ret = Result.Failed;
             try
             {
@@ -237,6 +241,11 @@ namespace Api
             {
                 ret = Result.Failed;
             }
+            if (!_isInitialized)
+            {
+                _isInitialized = true;
+                Shutdown();
+            }
             return ret;
         }
 
@@ -246,8 +255,8 @@ namespace Api
         /// <returns></returns>
         public Result Shutdown()
         {
-            // Without a successful Initialize nothing was started, so nothing is shut down and the
-            // lists are left as they are.
+            // Without a successful Initialize nothing is left started: a failed one has already
+            // shut down what it started and emptied the lists.
             if (!_isInitialized)
             {
                 return Result.Ok;
@@ -316,18 +325,16 @@ namespace Api
                 {
                     try
                     {
-                        // The assembly is loaded by simple name, not by path. The file is
-                        // therefore resolved through the application's normal probing, not from
-                        // Folder.
-                        Assembly a = Assembly.Load(Path.GetFileNameWithoutExtension(fi.Name));
+                        // The assembly is loaded from its file in Folder.
+                        Assembly a = Assembly.LoadFrom(fi.FullName);
 
                         Type candidate = typeof(ExtenderRegistration);
-                        // Every type assignable to ExtenderRegistration becomes an entry, in the
-                        // order GetTypes returns them. An exception from any type abandons the
-                        // rest of that assembly, but entries already added stay.
+                        // Every concrete type assignable to ExtenderRegistration becomes an entry,
+                        // in the order GetTypes returns them. An exception from any type abandons
+                        // the rest of that assembly, but entries already added stay.
                         foreach (Type t in a.GetTypes())
                         {
-                            if (candidate.IsAssignableFrom(t))
+                            if (candidate.IsAssignableFrom(t) && !t.IsAbstract)
                             {
                                 RegInfo ri = new RegInfo();
                                 ri.dllName = fi.Name;
@@ -367,7 +374,7 @@ namespace Api
                 for (int i = 0; i < _regInfo.Count; i++)
                 {
                     RegInfo ri = _regInfo[i];
-                    if (ri.bInitDone)
+                    if (ri.bInitDone || ri.bInitFailed)
                     {
                         continue;
                     }
@@ -398,19 +405,23 @@ namespace Api
                     {
                         err = ExtenderRegistration.Error.Fail;
                     }
-                    // Only Retry leaves an extender pending. OK, Fail and an exception all mark it
-                    // done and add its index to the init order, so it later gets PostInit and
-                    // ShutDown.
-                    if (err != ExtenderRegistration.Error.Retry)
+                    // Only OK marks an extender done and adds its index to the init order, so it
+                    // later gets PostInit and ShutDown. Retry leaves it pending; Fail and an
+                    // exception leave it failed, so what it publishes stays pending too.
+                    if (err == ExtenderRegistration.Error.OK)
                     {
                         ri.bInitDone = true;
                         nRestart++;
                         nInitDone++;
                         _initOrder.Add(i);
                     }
-                    else
+                    else if (err == ExtenderRegistration.Error.Retry)
                     {
                         ri.bInitRetry = true;
+                    }
+                    else
+                    {
+                        ri.bInitFailed = true;
                     }
                 }
                 // If no extender started in this pass, further passes would change nothing. A

@@ -41,6 +41,7 @@ namespace Api
                 if (_keyFrame != value)
                 {
                     _keyFrame = value;
+                    this.Notify("KeyFrame");
                     // Color, Position and Rotate are all evaluated at KeyFrame, so each must be
                     // re-read by bindings when the frame moves.
                     this.Notify("Color");

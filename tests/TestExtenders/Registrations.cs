@@ -10,7 +10,7 @@ namespace TestExtenders
     {
         public static readonly List<string> Calls = new List<string>();
 
-        public static bool RetryForever;
+        public static ExtenderRegistration.Error StubbornAnswer = ExtenderRegistration.Error.OK;
     }
 
     /// <summary>
@@ -45,13 +45,11 @@ namespace TestExtenders
     }
 
     /// <summary>
-    /// Keeps the default dependencies; asks for a retry on every Init while RetryForever is set.
+    /// Keeps the default dependencies; answers every Init with StubbornAnswer.
     /// </summary>
     public class Stubborn : ExtenderRegistration
     {
-        public override Error Init()
-        {
-            return Journal.RetryForever ? Error.Retry : Error.OK;
-        }
+        public override Error Init() { return Journal.StubbornAnswer; }
+        public override Error PostInit() { Journal.Calls.Add("PostInit Stubborn"); return Error.OK; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Api;
 using TestExtenders;
 using Xunit;
@@ -16,11 +17,11 @@ namespace Tests
         [Fact]
         public void ExtendersStartInDependencyOrderAndStopInReverse()
         {
-            Journal.RetryForever = false;
+            Journal.StubbornAnswer = ExtenderRegistration.Error.OK;
             var manager = NewManager();
 
             Assert.Equal(ExtenderManager.Result.Ok, manager.Initialize(false));
-            Assert.Equal(new[] { "Init Renderer", "Init Editor", "PostInit Editor", "PostInit Renderer" }, Journal.Calls);
+            Assert.Equal(new[] { "Init Renderer", "Init Editor", "PostInit Editor", "PostInit Renderer", "PostInit Stubborn" }, Journal.Calls);
             Assert.Throws<InvalidOperationException>(() => manager.Folder = "elsewhere");
             Assert.Throws<InvalidOperationException>(() => manager.Pattern = "*.dll");
 
@@ -31,22 +32,61 @@ namespace Tests
         }
 
         [Fact]
-        public void EndlessRetryFailsOrPartlyFails()
+        public void EndlessRetryFailsOrPartlyFailsAndAFailureShutsDownWhatStarted()
         {
-            Journal.RetryForever = true;
+            Journal.StubbornAnswer = ExtenderRegistration.Error.Retry;
             try
             {
                 var manager = NewManager();
                 Assert.Equal(ExtenderManager.Result.Failed, manager.Initialize(false));
                 manager.Folder = AppContext.BaseDirectory;
-                Assert.Empty(Journal.Calls.FindAll(call => call.StartsWith("PostInit")));
+                Assert.Equal(new[] { "Init Renderer", "Init Editor", "ShutDown Editor", "ShutDown Renderer" }, Journal.Calls);
 
-                Assert.Equal(ExtenderManager.Result.PartlyFailed, NewManager().Initialize(true));
-                Assert.Contains("PostInit Editor", Journal.Calls);
+                Journal.Calls.Clear();
+                Assert.Equal(ExtenderManager.Result.PartlyFailed, manager.Initialize(true));
+                Assert.Equal(new[] { "Init Renderer", "Init Editor", "PostInit Editor", "PostInit Renderer" }, Journal.Calls);
             }
             finally
             {
-                Journal.RetryForever = false;
+                Journal.StubbornAnswer = ExtenderRegistration.Error.OK;
+            }
+        }
+
+        [Fact]
+        public void FailedInitCountsAsAFailureAndGetsNoPostInit()
+        {
+            Journal.StubbornAnswer = ExtenderRegistration.Error.Fail;
+            try
+            {
+                Assert.Equal(ExtenderManager.Result.Failed, NewManager().Initialize(false));
+                Assert.Equal(ExtenderManager.Result.PartlyFailed, NewManager().Initialize(true));
+                Assert.Contains("PostInit Editor", Journal.Calls);
+                Assert.DoesNotContain("PostInit Stubborn", Journal.Calls);
+            }
+            finally
+            {
+                Journal.StubbornAnswer = ExtenderRegistration.Error.OK;
+            }
+        }
+
+        [Fact]
+        public void ExtendersLoadFromAFolderOutsideTheProgramsOwn()
+        {
+            Journal.StubbornAnswer = ExtenderRegistration.Error.OK;
+            var folder = Directory.CreateTempSubdirectory().FullName;
+            try
+            {
+                File.Copy(Path.Combine(AppContext.BaseDirectory, "TestExtenders.dll"), Path.Combine(folder, "3D_Extenders.dll"));
+                Journal.Calls.Clear();
+                var manager = new ExtenderManager { Folder = folder };
+
+                Assert.Equal(ExtenderManager.Result.Ok, manager.Initialize(false));
+                Assert.Contains("PostInit Renderer", Journal.Calls);
+                manager.Shutdown();
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
             }
         }
     }

@@ -167,7 +167,7 @@ namespace Api.AttributesData
         protected override void EnableDisableKeyframe(KeyFrameValue keyframeValue)
         {
             // A visible keyframe writes its non-NaN values back into the tracks. A hidden one
-            // removes, on each track, the keyframe whose time matches exactly.
+            // removes, on each track, the keyframe within MinDoubleGab of its time.
             if (keyframeValue.IsVisible)
             {
                 var data = (ColorAttributeData)keyframeValue.Value;
@@ -216,9 +216,9 @@ namespace Api.AttributesData
                     for (uint j = 0; j < count; j++)
                     {
                         var time = luster.GetKeyframe(j).Time;
-                        // This is exact equality, unlike the MinDoubleGab tolerance used when
-                        // moving, so a time that drifted slightly will not be found.
-                        if (time.Equals(keyframeValue.Time / keyframeValue.Duration))
+                        // The same MinDoubleGab tolerance as moving, so a time that drifted
+                        // slightly is still found.
+                        if (Math.Abs(time - keyframeValue.Time / keyframeValue.Duration) < MinDoubleGab)
                         {
                             luster.RemoveKeyframe(luster.GetKeyframe(j));
                             break;
@@ -230,7 +230,7 @@ namespace Api.AttributesData
                     for (uint j = 0; j < count; j++)
                     {
                         var time = surface.GetKeyframe(j).Time;
-                        if (time.Equals(keyframeValue.Time / keyframeValue.Duration))
+                        if (Math.Abs(time - keyframeValue.Time / keyframeValue.Duration) < MinDoubleGab)
                         {
                             surface.RemoveKeyframe(surface.GetKeyframe(j));
                             break;
@@ -242,7 +242,7 @@ namespace Api.AttributesData
                     for (uint j = 0; j < count; j++)
                     {
                         var time = specular.GetKeyframe(j).Time;
-                        if (time.Equals(keyframeValue.Time / keyframeValue.Duration))
+                        if (Math.Abs(time - keyframeValue.Time / keyframeValue.Duration) < MinDoubleGab)
                         {
                             specular.RemoveKeyframe(specular.GetKeyframe(j));
                             break;

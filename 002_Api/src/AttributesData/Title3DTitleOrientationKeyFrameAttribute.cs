@@ -136,9 +136,8 @@ namespace Api.AttributesData
                 var count = angle.GetKeyframeCount();
                 for (uint i = 0; i < count; i++)
                 {
-                    // Removal uses exact equality on the normalised time, not the tolerance used
-                    // when moving.
-                    if ((angle.GetKeyframe(i).Time).Equals(keyframeValue.Time / keyframeValue.Duration))
+                    // Removal uses the same tolerance on the normalised time as moving.
+                    if (Math.Abs(angle.GetKeyframe(i).Time - keyframeValue.Time / keyframeValue.Duration) < MinDoubleGab)
                     {
                         angle.RemoveKeyframe(angle.GetKeyframe(i));
                         break;

@@ -95,7 +95,7 @@ namespace Api.AttributesData
 
         /// <summary>
         /// A visible value recreates the track keyframe from the stored Double3Value; a hidden one
-        /// removes the keyframe whose time matches exactly.
+        /// removes the keyframe within MinDoubleGab of its time.
         /// </summary>
         protected override void EnableDisableKeyframe(KeyFrameValue keyframeValue)
         {
@@ -112,7 +112,7 @@ namespace Api.AttributesData
                 int frameCount = value.GetKeyframeCount();
                 for (int index = 0; index < frameCount; index++)
                 {
-                    if (value.GetKeyframe((uint)index).Time.Equals(keyframeValue.Time / keyframeValue.Duration))
+                    if (System.Math.Abs(value.GetKeyframe((uint)index).Time - keyframeValue.Time / keyframeValue.Duration) < MinDoubleGab)
                     {
                         value.RemoveKeyframe(value.GetKeyframe((uint)index));
                         break;

@@ -98,7 +98,7 @@ namespace Api.AttributesData
 
         /// <summary>
         /// Turning a keyframe on recreates it from its stored value; turning it off removes the
-        /// track keyframe at exactly the normalized time.
+        /// track keyframe within MinDoubleGab of the normalized time.
         /// </summary>
         protected override void EnableDisableKeyframe(KeyFrameValue keyframeValue)
         {
@@ -115,7 +115,7 @@ namespace Api.AttributesData
                 int frameCount = value.GetKeyframeCount();
                 for (int index = 0; index < frameCount; index++)
                 {
-                    if (value.GetKeyframe((uint)index).Time.Equals(keyframeValue.Time / keyframeValue.Duration))
+                    if (System.Math.Abs(value.GetKeyframe((uint)index).Time - keyframeValue.Time / keyframeValue.Duration) < MinDoubleGab)
                     {
                         value.RemoveKeyframe(value.GetKeyframe((uint)index));
                         break;

@@ -90,7 +90,7 @@ namespace Api.AttributesData
 
         /// <summary>
         /// A visible value recreates the keyframe from the stored DoubleValue; a hidden one removes
-        /// the keyframe at exactly the normalized time.
+        /// the keyframe within MinDoubleGab of the normalized time.
         /// </summary>
         protected override void EnableDisableKeyframe(KeyFrameValue keyframeValue)
         {
@@ -106,7 +106,7 @@ namespace Api.AttributesData
                 int frameCount = value.GetKeyframeCount();
                 for (int index = 0; index < frameCount; index++)
                 {
-                    if (value.GetKeyframe((uint)index).Time.Equals(keyframeValue.Time / keyframeValue.Duration))
+                    if (System.Math.Abs(value.GetKeyframe((uint)index).Time - keyframeValue.Time / keyframeValue.Duration) < MinDoubleGab)
                     {
                         value.RemoveKeyframe(value.GetKeyframe((uint)index));
                         break;
