@@ -77,6 +77,12 @@ namespace Tests
             Assert.Equal(0, _player.Position);
             _player.EndCommand.Execute(null);
             Assert.Equal(10, _player.Position);
+
+            _player.IsLoopMode = true;
+            _player.RewindCommand.Execute(null);
+            _player.EndCommand.Execute(null);
+            Assert.Equal(10, _player.Position);
+            Assert.False(_player.IsPlay);
         }
 
         [Fact]

@@ -148,7 +148,7 @@ namespace PreviewPlayer.ViewModel
         }
 
         /// <summary>
-        /// Setting past MaxDuration never keeps the overshoot. In loop mode playback restarts from
+        /// Setting past MaxDuration never keeps the overshoot. Playing in loop mode restarts from
         /// 0. Otherwise the value is clamped to MaxDuration, playback pauses, and the method
         /// returns early, so only Pause raises the status event.
         /// </summary>
@@ -165,7 +165,7 @@ namespace PreviewPlayer.ViewModel
                     this._position = value;
                     if (this._position >= this.MaxDuration)
                     {
-                        if (this.IsLoopMode)
+                        if (this.IsLoopMode && this.IsPlay)
                         {
                             // Pause then Play rather than only writing 0: Play resets _playTime
                             // and _playPosition, so OnTimer measures elapsed time from the new
