@@ -53,8 +53,10 @@ namespace SkinPackage.Controls
         }
 
         /// <summary>
-        /// Pulls typed values back into [min, max]. Writing Text raises TextChanged again, but the
-        /// clamped value is in range, so the second pass changes nothing.
+        /// Pulls typed values back into [min, max]; below min only once the box has lost focus, so
+        /// that a value such as 12 over a minimum of 5 can be typed digit by digit. Writing Text
+        /// raises TextChanged again, but the clamped value is in range, so the second pass changes
+        /// nothing.
         /// </summary>
         private void DuckingLevelSliderValue_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -71,7 +73,7 @@ namespace SkinPackage.Controls
                     // typing.
                     DuckingLevelSliderValue.SelectionStart = DuckingLevelSliderValue.Text.Length;
                 }
-                else if (actualValue < NumericUpDownMinValue)
+                else if (actualValue < NumericUpDownMinValue && !DuckingLevelSliderValue.IsFocused)
                 {
                     actualValue = NumericUpDownMinValue;
                     DuckingLevelSliderValue.Text = (actualValue).ToString();
@@ -82,6 +84,11 @@ namespace SkinPackage.Controls
             {
                
             }
+        }
+
+        private void DuckingLevelSliderValue_LostFocus(object sender, RoutedEventArgs e)
+        {
+            DuckingLevelSliderValue_TextChanged(sender, null);
         }
 
         private void SliderValue_PreviewTextInput(object sender, TextCompositionEventArgs e)

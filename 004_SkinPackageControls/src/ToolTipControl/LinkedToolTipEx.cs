@@ -348,12 +348,16 @@ namespace SkinPackage.Controls.ToolTipControl
                 return;
             }
 
-            // With incomplete values the event is left unhandled, so WPF continues with its own
-            // tooltip.
+            // With incomplete values the placeholder is suppressed, and a real tooltip is left to
+            // WPF.
             if (ownerElement != null && HasLinkedToolTip(ownerElement))
             {
                 // Not valid tooltip layout
-                if (!IsAllNeededPropsIsSpecified(ownerElement)) return;
+                if (!IsAllNeededPropsIsSpecified(ownerElement))
+                {
+                    if (DUMMY_TOOLTIP_NAME.Equals(ownerElement.ToolTip)) e.Handled = true;
+                    return;
+                }
 
                 // Not first element with tooltip
                 if (_toolTipDataContext != null &&

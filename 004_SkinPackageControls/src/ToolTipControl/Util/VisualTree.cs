@@ -185,14 +185,27 @@ namespace SkinPackage.Controls.ToolTipControl.Util
         {
             if (includeNode && type == node.GetType())
                 return node;
-            return FindChild(node, type);
+            // Below the node itself, its children and their subtrees are searched in order.
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(node); i++)
+            {
+                DependencyObject ret = FindChild(VisualTreeHelper.GetChild(node, i), type);
+                if (ret != null)
+                    return ret;
+            }
+            return null;
         }
 
         public static FrameworkElement FindChild(FrameworkElement node, string name, bool includeNode)
         {
             if (includeNode && name == node.Name)
                 return node;
-            return FindChild(node, name);
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(node); i++)
+            {
+                FrameworkElement ret = FindChild(VisualTreeHelper.GetChild(node, i), name);
+                if (ret != null)
+                    return ret;
+            }
+            return null;
         }
 
         public static T FindChild<T>(DependencyObject node) where T : DependencyObject
