@@ -42,7 +42,6 @@ namespace Timeline
 
         private void OnModelPropertyChange(object sender, PropertyChangedEventArgs e)
         {
-            TimelineViewModel vm = DataContext as TimelineViewModel;
             if(e.PropertyName == "SceneListSelectIndex")
             {
                 // The list box is the first child of mainGrid, as declared in the XAML.

@@ -48,7 +48,6 @@ namespace Timeline
 
         private void OnModelPropertyChange(object sender, PropertyChangedEventArgs e)
         {
-            TimelineViewModel vm = DataContext as TimelineViewModel;
             if (e.PropertyName == "SceneListSelectIndex")
             {
                 var binding = BindingOperations.GetBinding(listBox, ListBox.SelectedIndexProperty);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -79,11 +78,11 @@ namespace Timeline
         private void OnUpdateValue(object sender, EventArgs e)
         {
             _updateValueTimer.Stop();
-            double hourVlaue = Convert.ToDouble(hour.Text);
+            double hourValue = Convert.ToDouble(hour.Text);
             double minValue = Convert.ToDouble(min.Text);
             double secValue = Convert.ToDouble(sec.Text);
             double msecValue = Convert.ToDouble(msec.Text);
-            double totalValue = hourVlaue * 60.0 * 60.0 + minValue * 60.0 + secValue+ msecValue/1000;
+            double totalValue = hourValue * 60.0 * 60.0 + minValue * 60.0 + secValue+ msecValue/1000;
 
             this.Dispatcher.Invoke(new System.Action(() => { TimeValue = totalValue; }));
 
@@ -115,7 +114,6 @@ namespace Timeline
             TextBox textBox = sender as TextBox;
             if (textBox == null)
                 return;
-            List<Key> numList = new List<Key> { Key.NumPad0, Key.NumPad1, Key.NumPad9 };
             if (e.Key == Key.Return)
             {
                 e.Handled = true;
@@ -153,7 +151,7 @@ namespace Timeline
 
             newValue = (((newValue / pow) / 10) * 10 + selectValue) * pow + newValue % pow;
             // Two-digit fields pad to two places and the millisecond field pads to three.
-            textBox.Text = txtLength == 2 ? string.Format("{0:D2}", newValue) : string.Format("{0:D3}", newValue); ;
+            textBox.Text = txtLength == 2 ? string.Format("{0:D2}", newValue) : string.Format("{0:D3}", newValue);
 
             if (start == txtLength - 1)
             {

@@ -129,7 +129,7 @@ namespace Timeline
             (d as TimelineRulerControl).OnTimeSpanChanged();
         }
 
-        public static readonly DependencyProperty IsTextOnTopProperty = DependencyProperty.Register("IsTextOnTop", typeof(bool), typeof(TimelineRulerControl), new FrameworkPropertyMetadata((object)true, FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty IsTextOnTopProperty = DependencyProperty.Register("IsTextOnTop", typeof(bool), typeof(TimelineRulerControl), new FrameworkPropertyMetadata(true, FrameworkPropertyMetadataOptions.AffectsRender));
         public bool IsTextOnTop
         {
             get { return (bool)GetValue(IsTextOnTopProperty); }
@@ -249,7 +249,7 @@ namespace Timeline
                 // Width divided by the number of visible frames; e.g. 800 px for 10 s at 25 fps
                 // gives 3.2.
                 _pixels_per_frame =
-                    (double)width / ((VisibleTimespan) * (1.0 / FrameLength));
+                    width / ((VisibleTimespan) * (1.0 / FrameLength));
 
                 int i;
                 bool found = false;
@@ -360,12 +360,12 @@ namespace Timeline
                 ms = timeframes * (FrameLength);
 
                 h = (Int32)(ms / 3600.0);
-                ms = ms - (Double)(h * 3600.0);
+                ms = ms - h * 3600.0;
                 m = (Int32)(ms / 60.0);
-                ms = ms - (Double)(m * 60.0);
+                ms = ms - m * 60.0;
 
                 s = (Int32)ms;
-                ms = ms - (Double)s;
+                ms = ms - s;
                 f = (Int32)(ms / (FrameLength));
                 frame = f;
                 return string.Format("{0:D2}:{1:D2}:{2:D2}.{3:D2}", h, m, s, f);
@@ -437,7 +437,7 @@ namespace Timeline
                     double _hit1 = displayX + 0.5;
                     bool bAlreadyDrawnByPixels = false;
 
-                    if (_pixels_per_frame > (double)RULER_COMPRESS_FRAMES_LESS_PIXELS)
+                    if (_pixels_per_frame > RULER_COMPRESS_FRAMES_LESS_PIXELS)
                     {
                         dc.PushGuidelineSet(new GuidelineSet(new double[]{_hit1},
 							new double[]{displayY, displayY - _orientationMultiplier * RULER_SMALL_TICK}));

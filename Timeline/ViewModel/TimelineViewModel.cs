@@ -36,11 +36,11 @@ namespace Timeline.ViewModel
         /// The stored _xValue/_yValue/_zValue therefore differ from the values shown: showing 1.0
         /// stores 1.7453292519943295.
         /// </summary>
-        private const double CRICLE_TO_LINE_RATE = 1.7453292519943295;
+        private const double CIRCLE_TO_LINE_RATE = 1.7453292519943295;
 
         private double _visibleStartTime;
         private double _visibleTimeSpan;
-        private double _frameLenth;
+        private double _frameLength;
         private double _maxValue;
         private double _duration;
         private double _position;
@@ -87,7 +87,7 @@ namespace Timeline.ViewModel
             _rangeEnd = 20.0;
             _visibleStartTime = 0.0;
             _visibleTimeSpan = 20.0;
-            _frameLenth = 0.05;
+            _frameLength = 0.05;
             _maxValue = 10;
             _duration = 30.0;
             _position = 0.0;
@@ -445,12 +445,12 @@ namespace Timeline.ViewModel
 
         public double FrameLength
         {
-            get { return _frameLenth; }
+            get { return _frameLength; }
             set
             {
-                if (_frameLenth != value)
+                if (_frameLength != value)
                 {
-                    _frameLenth = value;
+                    _frameLength = value;
                     Notify("FrameLength");
                 }
             }
@@ -531,7 +531,7 @@ namespace Timeline.ViewModel
                 if (DragType.Rotate == DragType)
                 {
                     // This converts the stored orientation value back to its displayed form.
-                    return _xValue / CRICLE_TO_LINE_RATE;
+                    return _xValue / CIRCLE_TO_LINE_RATE;
                 }
 
                 return _xValue;
@@ -544,7 +544,7 @@ namespace Timeline.ViewModel
                     {
                         // The displayed orientation value is converted to its stored form.
                         // Example: 2 becomes 3.490658503988659.
-                        _xValue = value * CRICLE_TO_LINE_RATE;
+                        _xValue = value * CIRCLE_TO_LINE_RATE;
                     }
                     else
                     {
@@ -580,7 +580,7 @@ namespace Timeline.ViewModel
             {
                 if (DragType.Rotate == DragType)
                 {
-                    return _yValue / CRICLE_TO_LINE_RATE;
+                    return _yValue / CIRCLE_TO_LINE_RATE;
                 }
 
                 return _yValue;
@@ -591,7 +591,7 @@ namespace Timeline.ViewModel
                 {
                     if (DragType.Rotate == DragType)
                     {
-                        _yValue = value * CRICLE_TO_LINE_RATE;
+                        _yValue = value * CIRCLE_TO_LINE_RATE;
                     }
                     else
                     {
@@ -619,7 +619,7 @@ namespace Timeline.ViewModel
             {
                 if (DragType.Rotate == DragType)
                 {
-                    return _zValue / CRICLE_TO_LINE_RATE;
+                    return _zValue / CIRCLE_TO_LINE_RATE;
                 }
 
                 return _zValue;
@@ -630,7 +630,7 @@ namespace Timeline.ViewModel
                 {
                     if (DragType.Rotate == DragType)
                     {
-                        _zValue = value * CRICLE_TO_LINE_RATE;
+                        _zValue = value * CIRCLE_TO_LINE_RATE;
                     }
                     else
                     {
@@ -1033,8 +1033,8 @@ namespace Timeline.ViewModel
                     // The CustomBevel plugin writes into the built-in bevel attribute at its fixed
                     // index, not into an appended plugin attribute.
                     SceneListSelectIndex = (int)TitleAttributeType.Bevel;
-                    var attribute5 = CurrentTitle3DTitleAttribute.KeyFrameAttributes[SceneListSelectIndex];
-                    AddKeyframe(Position, attribute5, TitleAttributeType.Bevel, e.ChangedValue);
+                    var bevelAttribute = CurrentTitle3DTitleAttribute.KeyFrameAttributes[SceneListSelectIndex];
+                    AddKeyframe(Position, bevelAttribute, TitleAttributeType.Bevel, e.ChangedValue);
                     // This is reported as an attribute change whose args also carry the original
                     // plugin args.
                     TitleAttributeChangedEvent?.Invoke(sender, new TitleBevelPluginChangedEventArgs((TitleAttributeType)SceneListSelectIndex, Position, e));
@@ -1308,7 +1308,7 @@ namespace Timeline.ViewModel
             }
             else
             {
-                AdjsutXYValues(e);
+                AdjustXYValues(e);
             }
             _pausePrepare = false;
         }
@@ -1335,7 +1335,7 @@ namespace Timeline.ViewModel
             }
         }
 
-        private void AdjsutXYValues(PreviewPlayerDragEventArgs previewPlayerDragEventArgs)
+        private void AdjustXYValues(PreviewPlayerDragEventArgs previewPlayerDragEventArgs)
         {
             switch (DragType)
             {
@@ -1552,7 +1552,7 @@ namespace Timeline.ViewModel
                 bevelLuster.CreateKeyframe(0).SetDouble(30);
             }
 
-            var changedArgs = null as Title3DTitleChangedEventArgs;
+            Title3DTitleChangedEventArgs changedArgs = null;
             // The first title in the workspace is announced as a new document, and later ones as
             // added titles.
             if (Document.WorkSpace.GetTitleCount() == 1)
@@ -1757,7 +1757,7 @@ namespace Timeline.ViewModel
             return false;
         }
 
-        private void AddKeyframe(double positon, ITitle3DTitleKeyFrameAttribute keyframeAttribute, TitleAttributeType titleAttributeType, object value = null)
+        private void AddKeyframe(double position, ITitle3DTitleKeyFrameAttribute keyframeAttribute, TitleAttributeType titleAttributeType, object value = null)
         {
             switch (titleAttributeType)
             {
@@ -1766,17 +1766,17 @@ namespace Timeline.ViewModel
                 case TitleAttributeType.Scale:
                     // Transform keyframes always take the current XYZ backing fields. The value
                     // argument is ignored for them.
-                    keyframeAttribute.AddKeyframe(positon, new DoubleThreeValue() { value1 = _xValue, value2 = _yValue, value3 = _zValue }, DocumentLength);
+                    keyframeAttribute.AddKeyframe(position, new DoubleThreeValue() { value1 = _xValue, value2 = _yValue, value3 = _zValue }, DocumentLength);
                     break;
                 case TitleAttributeType.Color:
                     if (value is ColorAttributeData)
                     {
                         (value as ColorAttributeData).SelectedColorFaces = _selectedColorFaces;
                     }
-                    keyframeAttribute.AddKeyframe(positon, value, DocumentLength);
+                    keyframeAttribute.AddKeyframe(position, value, DocumentLength);
                     break;
                 case TitleAttributeType.Transparency:
-                    keyframeAttribute.AddKeyframe(positon, value, DocumentLength);
+                    keyframeAttribute.AddKeyframe(position, value, DocumentLength);
                     break;
                 case TitleAttributeType.Texture:
                     // Texture, bevel, show/hide and camera are not keyed when the value is null.
@@ -1786,13 +1786,13 @@ namespace Timeline.ViewModel
                         {
                             (value as TextureAttributeData).SelectedColorFaces = _selectedColorFaces;
                         }
-                        keyframeAttribute.AddKeyframe(positon, value, DocumentLength);
+                        keyframeAttribute.AddKeyframe(position, value, DocumentLength);
                     }
                     break;
                 case TitleAttributeType.Bevel:
                     if (value != null)
                     {
-                        keyframeAttribute.AddKeyframe(positon, value, DocumentLength);
+                        keyframeAttribute.AddKeyframe(position, value, DocumentLength);
                     }
                     break;
                 case TitleAttributeType.TextSetting:
@@ -1801,7 +1801,7 @@ namespace Timeline.ViewModel
                 case TitleAttributeType.Camera:
                     if (value != null)
                     {
-                        keyframeAttribute.AddKeyframe(positon, value, DocumentLength);
+                        keyframeAttribute.AddKeyframe(position, value, DocumentLength);
                     }
                     break;
             }
