@@ -24,7 +24,7 @@ namespace PreviewPlayer.ViewModel
                 return this.Document == null ? 10.0 : this.Document.DocumentLength;
             }
         }
-        private double _frameLenth;
+        private double _frameLength;
         private DateTime _playTime;
         private double _playPosition;
         private double _position;
@@ -59,7 +59,7 @@ namespace PreviewPlayer.ViewModel
         {
             this.Document = document;
             // Minimum milliseconds between rendered frames, checked in DoRender.
-            _frameLenth = 33.0;
+            _frameLength = 33.0;
             _playTime = DateTime.MinValue;
             _lastRenderTime = DateTime.MinValue;
             _playPosition = 0.0;
@@ -79,7 +79,6 @@ namespace PreviewPlayer.ViewModel
         }
         #endregion
 
-        #region Add for 3DP
         public IDocument Document { get; private set; }
 
         public int PreviewWidth { get; set; }
@@ -387,9 +386,9 @@ namespace PreviewPlayer.ViewModel
             // 更新播放器状态
             this.OnTimer(null, null);
             TimeSpan t = DateTime.Now - this._lastRenderTime;
-            // Frames closer together than _frameLenth (33 ms, about 30 per second) are dropped,
+            // Frames closer together than _frameLength (33 ms, about 30 per second) are dropped,
             // but a new surface always renders so it never stays blank.
-            if (!isNewSurface && t.TotalMilliseconds < this._frameLenth)//减少渲染频率是的播放流畅
+            if (!isNewSurface && t.TotalMilliseconds < this._frameLength)//减少渲染频率是的播放流畅
             {
                 return;
             }
@@ -417,8 +416,6 @@ namespace PreviewPlayer.ViewModel
             this.PreviewHeight = height;
             (this.Document as Document.Document).SetRenderBgParam(this.PreviewWidth, this.PreviewHeight, this.Position);
         }
-        #endregion
-        #region Add for WorkSpace
         /// <summary>
         /// Ignores its own events to avoid echo loops. NaN means "position unchanged" and negative
         /// positions are clamped to 0. A new position while playing restarts the play clock from
@@ -446,7 +443,6 @@ namespace PreviewPlayer.ViewModel
                 PreviewPlayerStatusChangedEvent?.Invoke(sender, new PreviewPlayerStatusChangedEventArgs(false, this.Position));
             }
         }
-        #endregion
         #region Private
         #region 播放控制
         #region CommandCallBack
@@ -483,7 +479,7 @@ namespace PreviewPlayer.ViewModel
                 return;
             }
             TimeSpan t = DateTime.Now - this._playTime;
-            this.Position = this._playPosition + Convert.ToDouble(t.TotalMilliseconds) / 1000.0;
+            this.Position = this._playPosition + t.TotalMilliseconds / 1000.0;
         }
         /// <summary>
         /// Does nothing when the workspace has no titles. At or past the end it restarts from 0.
@@ -683,8 +679,8 @@ namespace PreviewPlayer.ViewModel
             }
             ambientLight.GetColor().GetDouble3(ref r, ref g, ref b);
             System.Windows.Media.Color c = System.Windows.Media.Color.FromArgb(255, (byte)(r * 255.0), (byte)(g * 255.0), (byte)(b * 255.0));
-            System.Drawing.Color color = System.Drawing.Color.FromArgb((int)c.A, (int)c.R, (int)c.G, (int)c.B);
-            int Alpha = Convert.ToInt32(color.A);
+            System.Drawing.Color color = System.Drawing.Color.FromArgb(c.A, c.R, c.G, c.B);
+            int Alpha = color.A;
             double Brightness = color.GetBrightness() * 255.0;
             double Saturation = color.GetSaturation() * 255.0;
             float Hue = color.GetHue();
@@ -705,7 +701,7 @@ namespace PreviewPlayer.ViewModel
             // Hue from GetHue is in degrees and is truncated to an int here, as are saturation and
             // brightness.
             color = SkinPackage.Util.ColorUtil.HSBtoRGB(Alpha, (int)Hue, (int)Saturation, (int)Brightness);
-            ambientLight.GetColor().SetDouble3((double)color.R / 255.0, (double)color.G / 255.0, (double)color.B / 255.0);
+            ambientLight.GetColor().SetDouble3(color.R / 255.0, color.G / 255.0, color.B / 255.0);
             // Raised as a ShowHide change with the "DontChangeSelectIndex" marker so other views
             // redraw without touching selection.
             TitleAttributeChangedEvent?.Invoke(this, new TitleAttributeChangedEventArgs(TitleAttributeType.ShowHide, "DontChangeSelectIndex"));//发送视图区域更新消息
@@ -713,7 +709,6 @@ namespace PreviewPlayer.ViewModel
         #endregion
         #endregion
         #endregion
-        #region Title3DControl Copy Here
 
         #region Mouse Double Click
         /// <summary>
@@ -736,59 +731,50 @@ namespace PreviewPlayer.ViewModel
             {
                 dpiScalex = hwndtarget.TransformToDevice.M11;
             }
-            bool b = DealPick(new PreviewPlayerPickerEventArgs(p.X * dpiScalex, p.Y * dpiScalex));
-            if (b)
+            if (DealPick(new PreviewPlayerPickerEventArgs(p.X * dpiScalex, p.Y * dpiScalex)))
                 return;
-            Title3DAdapter.Title3DTitle titl = null;
+            Title3DAdapter.Title3DTitle title = null;
             this.Document.PrepareDoAction();
             // A new title needs keyframes at time 0 for position, rotation, scale, opacity and
             // each of five color slots, otherwise those values have no starting key.
             if (this.Document.WorkSpace.GetSelectIndex() < 0)
             {
-                titl = this.Document.WorkSpace.CreateTitle();
-                titl.SetText("3D Text");
+                title = this.Document.WorkSpace.CreateTitle();
+                title.SetText("3D Text");
                 double objx = 0.0;
                 double objy = 0.0;
                 double objz = 0.0;
                 ((Document.Document)this.Document).UnprojectToPlane((int)p.X * dpiScalex, (int)p.Y * dpiScalex, ref objx, ref objy, ref objz);
-                Title3DAdapter.AnimateDouble3Value pos1 = titl.GetPosition();
-                Title3DAdapter.AnimateDouble3Value.KeyframeDouble3Collection posKeys = pos1.CreateKeyframe(0.0);
-                posKeys.SetDouble3(objx, objy, objz);//设定text位置为鼠标刚点击的位置（3d场景中的）
-                Title3DAdapter.AnimateDouble3Value rotate = titl.GetRotate();
-                Title3DAdapter.AnimateDouble3Value.KeyframeDouble3Collection rotateKeys = rotate.CreateKeyframe(0.0);
-                rotateKeys.SetDouble3(0.0, 0.0, 0.0);
-                Title3DAdapter.AnimateDouble3Value scale = titl.GetScale();
-                Title3DAdapter.AnimateDouble3Value.KeyframeDouble3Collection scaleKeys = scale.CreateKeyframe(0.0);
-                scaleKeys.SetDouble3(1.0, 1.0, 1.0);
-                Title3DAdapter.AnimateDoubleValue opacity = titl.GetTransparency();
-                Title3DAdapter.AnimateDoubleValue.KeyframeDoubleCollection opacityKeys = opacity.CreateKeyframe(0.0);
-                opacityKeys.SetDouble(1.0);
+                Title3DAdapter.AnimateDouble3Value position = title.GetPosition();
+                position.CreateKeyframe(0.0).SetDouble3(objx, objy, objz);//设定text位置为鼠标刚点击的位置（3d场景中的）
+                Title3DAdapter.AnimateDouble3Value rotate = title.GetRotate();
+                rotate.CreateKeyframe(0.0).SetDouble3(0.0, 0.0, 0.0);
+                Title3DAdapter.AnimateDouble3Value scale = title.GetScale();
+                scale.CreateKeyframe(0.0).SetDouble3(1.0, 1.0, 1.0);
+                Title3DAdapter.AnimateDoubleValue opacity = title.GetTransparency();
+                opacity.CreateKeyframe(0.0).SetDouble(1.0);
                 for (int i = 0; i < 5; i++)
                 {
-                    Title3DAdapter.AnimateDouble3Value titColor = titl.GetColor(i);
-                    Title3DAdapter.AnimateDouble3Value.KeyframeDouble3Collection titColorKeys = titColor.CreateKeyframe(0.0);
-                    titColorKeys.SetDouble3(1.0, 233.0 / 255.0, 195.0 / 255.0);
-                    Title3DAdapter.AnimateDouble3Value titSpecColor = titl.GetSpecularColor(i);
-                    Title3DAdapter.AnimateDouble3Value.KeyframeDouble3Collection titSpecColorKeys = titSpecColor.CreateKeyframe(0.0);
-                    titSpecColorKeys.SetDouble3(1.0, 1.0, 1.0);
-                    Title3DAdapter.AnimateDoubleValue luster = titl.GetLuster(i);
-                    Title3DAdapter.AnimateDoubleValue.KeyframeDoubleCollection lusterKeys = luster.CreateKeyframe(0.0);
-                    lusterKeys.SetDouble(30.0);
+                    Title3DAdapter.AnimateDouble3Value color = title.GetColor(i);
+                    color.CreateKeyframe(0.0).SetDouble3(1.0, 233.0 / 255.0, 195.0 / 255.0);
+                    Title3DAdapter.AnimateDouble3Value specularColor = title.GetSpecularColor(i);
+                    specularColor.CreateKeyframe(0.0).SetDouble3(1.0, 1.0, 1.0);
+                    Title3DAdapter.AnimateDoubleValue luster = title.GetLuster(i);
+                    luster.CreateKeyframe(0.0).SetDouble(30.0);
                 }
             }
             else
             {
-                titl = this.Document.WorkSpace.CopyTitle((uint)this.Document.WorkSpace.GetSelectIndex());
+                title = this.Document.WorkSpace.CopyTitle((uint)this.Document.WorkSpace.GetSelectIndex());
                 double objx = 0.0;
                 double objy = 0.0;
                 double objz = 0.0;
                 ((Document.Document)this.Document).UnprojectToPlane((int)p.X * dpiScalex, (int)p.Y * dpiScalex, ref objx, ref objy, ref objz);
-                Title3DAdapter.AnimateDouble3Value pos1 = titl.GetPosition();
+                Title3DAdapter.AnimateDouble3Value position = title.GetPosition();
                 // The copy's position keyframes are cleared so it stays at the clicked point
                 // instead of following the source title's motion path.
-                pos1.ClearKeyframe();
-                Title3DAdapter.AnimateDouble3Value.KeyframeDouble3Collection posKeys = pos1.CreateKeyframe(0.0);
-                posKeys.SetDouble3(objx, objy, objz);//设定text位置为鼠标刚点击的位置（3d场景中的）
+                position.ClearKeyframe();
+                position.CreateKeyframe(0.0).SetDouble3(objx, objy, objz);//设定text位置为鼠标刚点击的位置（3d场景中的）
             }
             Title3DTitleChangedEventArgs eventargs = null;
             // With exactly one title the whole workspace is re-initialised from the document;
@@ -796,7 +782,7 @@ namespace PreviewPlayer.ViewModel
             if (this.Document.WorkSpace.GetTitleCount() == 1)//如果第一个text为摧毁重建后的，使用InitDoc，如果第一个text为由水印图补画第一个，就使用newEle来刷新
                 eventargs = new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.Open, this.Document);
             else
-                eventargs = new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.Add, titl);
+                eventargs = new Title3DTitleChangedEventArgs(Title3DTitleChangedAction.Add, title);
             this.Title3DTitleChangedEvent?.Invoke(this, eventargs);
         }
 
@@ -808,7 +794,7 @@ namespace PreviewPlayer.ViewModel
         #region Mouse Wheel Up/Down
         private bool CanExecuteMouseWheelUpCommand(object arg)
         {
-            return this.Document.WorkSpace.GetTitleCount() != 0 ? true : false;
+            return this.Document.WorkSpace.GetTitleCount() != 0;
         }
 
         private void ExecuteMouseWheelUpCommand(object obj)
@@ -818,7 +804,7 @@ namespace PreviewPlayer.ViewModel
         }
         private bool CanExecuteMouseWheelDownCommand(object arg)
         {
-            return this.Document.WorkSpace.GetTitleCount() != 0 ? true : false;
+            return this.Document.WorkSpace.GetTitleCount() != 0;
         }
 
         private void ExecuteMouseWheelDownCommand(object obj)
@@ -838,7 +824,6 @@ namespace PreviewPlayer.ViewModel
             }
             this.PreviewPlayerDragEvent?.Invoke(this, new PreviewPlayerDragEventArgs(0, 0, isUp ? 10 : -10, Api.DragMouseType.MiddleButton));//鼠标滚轮前推或后推动虽然是鼠标“类型”和对应的值与左右键拖动都不一样，但最终都是使每一个被选中的text向某个方向移动某长度的动作，所以也就使用一个事件来发送消息
         }
-        #endregion
         #endregion
     }
 }
