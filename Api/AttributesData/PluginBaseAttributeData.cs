@@ -66,7 +66,7 @@ namespace Api.AttributesData
                 var plugin = (PluginData)value;
                 var title3DPlugin = plugin.title3DPlugin;
                 var dataPath = plugin.dataPath;
-                bool isAllReadyContain = false;
+                bool isAlreadyContained = false;
                 // Only one plugin per name (compared case-insensitively) is kept. When a match
                 // exists, the attached instance has its preset loaded and the incoming one is
                 // discarded.
@@ -75,12 +75,12 @@ namespace Api.AttributesData
                     if (string.Equals(this.Title3DTitle.GetPlugin(i).GetName(), title3DPlugin.GetName(), StringComparison.CurrentCultureIgnoreCase))
                     {
                         title3DPlugin = this.Title3DTitle.GetPlugin(i);
-                        isAllReadyContain = true;
+                        isAlreadyContained = true;
                         break;
                     }
                 }
 
-                if (!isAllReadyContain)
+                if (!isAlreadyContained)
                 {
                     this.Title3DTitle.AddPlugin(title3DPlugin);
                 }

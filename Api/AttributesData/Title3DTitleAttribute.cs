@@ -24,7 +24,7 @@ namespace Api.AttributesData
             // The flag is enabled only when a title is given. Going from false to true runs the
             // setter, which creates the empty KeyFrameAttributes collection, so the loop has no
             // children yet.
-            this.IsEnableAllAttributesFrames = this.Title3DTitle == null ? false : true;
+            this.IsEnableAllAttributesFrames = this.Title3DTitle != null;
         }
 
         /// <summary>
@@ -52,11 +52,11 @@ namespace Api.AttributesData
                     this.Notify("IsEnableAllAttributesFrames");
                     // ToList takes a snapshot, so the loop is unaffected if a handler changes the
                     // collection.
-                    this.KeyFrameAttributes.OfType<ITitle3DTitleKeyFrameAttribute>().ToList().ForEach(titleKeFrameAttribute =>
+                    this.KeyFrameAttributes.OfType<ITitle3DTitleKeyFrameAttribute>().ToList().ForEach(titleKeyFrameAttribute =>
                     {
-                        if (titleKeFrameAttribute.IsEnableAllFrames != value)
+                        if (titleKeyFrameAttribute.IsEnableAllFrames != value)
                         {
-                            titleKeFrameAttribute.IsEnableAllFrames = value;
+                            titleKeyFrameAttribute.IsEnableAllFrames = value;
                         }
                     });
                 }

@@ -83,7 +83,7 @@ namespace Api.AttributesData
                     }
                 }
 
-                this.KeyframeList.Add(this.CreateKeyframe(time, value as ColorAttributeData, duration));
+                this.KeyframeList.Add(this.CreateKeyframe(time, value, duration));
             }
             else if (value == null)
             {

@@ -159,9 +159,9 @@ namespace Api.AttributesData
             Text = Title3DTitle.GetText();
             TextAlignTypes = TextAlignTypes.Left;
             // Any value other than 1, including other non-zero values, gives false.
-            IsBold = Title3DTitle.GetBold() == 1 ? true : false;
+            IsBold = Title3DTitle.GetBold() == 1;
             FontFamily = Title3DTitle.GetFont();
-            IsItalic = Title3DTitle.GetItalic() == 1 ? true : false;
+            IsItalic = Title3DTitle.GetItalic() == 1;
             IsUnderline = false;
         }
     }
