@@ -125,7 +125,7 @@ namespace SkinPackage.Controls
             if (e.Source != sender) return;
             // One step happens at once on press. Resetting the tick count restarts the 400 ms
             // delay before repeating.
-            IncreateValue();
+            IncreaseValue();
             _isIncrease = true;
             _timerTickCount = 0;
             _timer.Start();
@@ -159,7 +159,7 @@ namespace SkinPackage.Controls
 
             if (_isIncrease)
             {
-                IncreateValue();
+                IncreaseValue();
             }
             else
             {
@@ -167,14 +167,13 @@ namespace SkinPackage.Controls
             }
         }
 
-        private  void IncreateValue()
+        private  void IncreaseValue()
         {
             // Steps only when the whole step fits. For example, value 9.5 with max 10 stays 9.5,
             // because 10.5 is over the limit.
             if (NumericUpDownValue + 1 <= NumericUpDownMaxValue)
             {
-                var actualValue = NumericUpDownValue + 1;
-                NumericUpDownValue = actualValue;
+                NumericUpDownValue = NumericUpDownValue + 1;
             }
         }
 
@@ -183,8 +182,7 @@ namespace SkinPackage.Controls
             // Same rule downwards. Value 0.5 with min 0 does not move.
             if (NumericUpDownValue - 1 >= NumericUpDownMinValue)
             {
-                var actualValue = NumericUpDownValue - 1;
-                NumericUpDownValue = actualValue;
+                NumericUpDownValue = NumericUpDownValue - 1;
             }
         }
 

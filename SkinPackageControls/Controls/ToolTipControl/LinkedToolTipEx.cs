@@ -122,7 +122,7 @@ namespace SkinPackage.Controls.ToolTipControl
             MouseOverTimer = new DispatcherTimer {Interval = TimeSpan.FromMilliseconds(20)};
             MouseOverTimer.Tick += MouseOverTimerTick;
 
-            DurationShowTimer = new DispatcherTimer {Interval = TimeSpan.FromMilliseconds(500)};
+            DurationShowTimer = new DispatcherTimer {Interval = TimeSpan.FromMilliseconds(CustomToolTipExtension.OpenToolTipDelay)};
             DurationShowTimer.Tick += DurationShowTimerTick;
 
             // Class handlers see ToolTipOpening and ToolTipClosing for every UIElement, so
@@ -288,9 +288,9 @@ namespace SkinPackage.Controls.ToolTipControl
 
             _toolTipState = ToolTipState.Opened;
 
-            // 20 * 1000 ms = 20 s, counted from opening. Hovering over the popup does not restart
+            // ToolTipDuration, 20 s, counted from opening. Hovering over the popup does not restart
             // it.
-            DurationShowTimer.Interval = TimeSpan.FromMilliseconds(20 * 1000);
+            DurationShowTimer.Interval = TimeSpan.FromMilliseconds(CustomToolTipExtension.ToolTipDuration);
             DurationShowTimer.Start();
 
             MouseOverTimer.Start();
@@ -309,7 +309,7 @@ namespace SkinPackage.Controls.ToolTipControl
 
             _toolTipState = ToolTipState.BeforeOpen;
 
-            DurationShowTimer.Interval = TimeSpan.FromMilliseconds(500);
+            DurationShowTimer.Interval = TimeSpan.FromMilliseconds(CustomToolTipExtension.OpenToolTipDelay);
 
             MouseOverTimer.Stop();
         }

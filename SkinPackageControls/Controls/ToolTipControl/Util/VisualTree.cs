@@ -160,8 +160,8 @@ namespace SkinPackage.Controls.ToolTipControl.Util
 
         static DependencyObject FindAssignableChildRec(DependencyObject node, Type type)
         {
-            int num = VisualTreeHelper.GetChildrenCount(node);
-            for (int i = 0; i < num; i++)
+            int childCount = VisualTreeHelper.GetChildrenCount(node);
+            for (int i = 0; i < childCount; i++)
             {
                 var v = VisualTreeHelper.GetChild(node, i);
 
@@ -229,8 +229,8 @@ namespace SkinPackage.Controls.ToolTipControl.Util
                 return node;
             }
 
-            int num = VisualTreeHelper.GetChildrenCount(node);
-            for (int i = 0; i < num; i++)
+            int childCount = VisualTreeHelper.GetChildrenCount(node);
+            for (int i = 0; i < childCount; i++)
             {
                 var v = VisualTreeHelper.GetChild(node, i);
 
@@ -261,8 +261,8 @@ namespace SkinPackage.Controls.ToolTipControl.Util
                 return element;
             }
 
-            int num = VisualTreeHelper.GetChildrenCount(node);
-            for (int i = 0; i < num; i++)
+            int childCount = VisualTreeHelper.GetChildrenCount(node);
+            for (int i = 0; i < childCount; i++)
             {
                 var v = VisualTreeHelper.GetChild(node, i);
                 if (v == null)
