@@ -37,14 +37,11 @@ namespace Timeline
             Loaded += TimelineKeyframe_Loaded;
         }
 
-        #region 
         /// <summary>
         /// Bubbles up the tree, so one handler on a parent can receive drags from every keyframe.
         /// </summary>
         public static readonly RoutedEvent KeyframeDragEvent =
             EventManager.RegisterRoutedEvent("KeyframeDragEvent", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(TimelineKeyframe));
-
-        #endregion
 
         private void TimelineKeyframe_Loaded(object sender, RoutedEventArgs e)
         {
